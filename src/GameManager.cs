@@ -88,14 +88,17 @@ public class GameManager : MonoBehaviour {
         UISecondaryWeaponPositionsList = DataProvider.GetUISecondaryWeaponPositionsList();
 		
 		// Tutorial restart wipes all saved prefs. The flag is written back as false after
-		// DeleteAll so this runs once. Step 1 is set explicitly because stateController was built
-		// before the wipe.
+		// DeleteAll so this runs once. The player data was built before the wipe, so it is built
+		// again from the emptied prefs.
 		if (!stateController.isTutorialComplete && ObscuredPrefs.GetBool("INITIATE_TUTORIAL", false))
 		{
 			ObscuredPrefs.DeleteAll();
 			ObscuredPrefs.SetBool("INITIATE_TUTORIAL", false);
 			ObscuredPrefs.Save();
 			stateController.tutCurrStep = 1;
+			stateController = new StateController();
+			currencyController = new CurrencyController();
+			playerGarageData = new PlayerGarageData();
 		}
 		
 	}
@@ -137,7 +140,7 @@ public class GameManager : MonoBehaviour {
 				// Delay is the time left on the current refill plus full cooldowns for the
 				// remaining units, truncated to whole seconds. Example: count 5, current 2, 300 s
 				// left, cooldown 900 gives 300 + (4 - 2) * 900 = 2100 s.
-				NotificationManager.SendWithAppIcon (System.TimeSpan.FromSeconds ((int)(this.GetComponent<GasBehaviour> ().gasCurrentCooldown + (((this.GetComponent<GasBehaviour> ().gasCount -1) - this.GetComponent<GasBehaviour> ().gasCurrentCount) * (this.GetComponent<GasBehaviour> ().gasCooldown)))), "Road Rage: Epic Chase", "*Honk Honk* Your Fuel Tank is Full. Lets Go!", new Color (0.325f, 0.235f, 0.686f), NotificationIcon.Star);
+				NotificationManager.SendWithAppIcon (System.TimeSpan.FromSeconds ((int)(this.GetComponent<GasBehaviour> ().gasCurrentCooldown + (((this.GetComponent<GasBehaviour> ().gasCount -1) - this.GetComponent<GasBehaviour> ().gasCurrentCount) * (this.GetComponent<GasBehaviour> ().gasCooldown)))), "Road Rage: Epic Chase", "*Honk Honk* Your Fuel Tank is Full. Lets Go!", new Color (0.325f, 0.235f, 0.686f), Assets.SimpleAndroidNotifications.NotificationIcon.Star);
 			}
 		}
 		else 

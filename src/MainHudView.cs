@@ -398,6 +398,16 @@ public class MainHudView : MonoBehaviour {
         mapPanel.SetActive(true);
     }
 
+    public void closeMapButtonHandler() {
+        mapPanel.SetActive(false);
+
+        // Step 9 waits for the map to close before asking for the player's name.
+        if (GameManager.instance.stateController.tutCurrStep == 9) {
+            GameManager.instance.stateController.tutCurrStep++;
+            overLayPending = true;
+        }
+    }
+
     public void ShowNameEditPopUp() {
         GameObject panel = Instantiate(Resources.Load("UI/EnterYourNamePopUp", typeof(GameObject)) as GameObject, GameManager.instance.mainHudRef.GetComponent<RectTransform>());
     }

@@ -1,0 +1,4 @@
+static class GameScene
+{
+    public static void Register() { }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The start: plays the engine's part. Boots, loads Splash_Scene, then runs typed commands from
+/// standard input, one a line, until quit or the end of input.
+/// </summary>
+static class Program
+{
+    const string Help = "frames N | seconds S | click NAME | touch down | touch move DX DY | touch up | key escape | type NAME TEXT | pause | resume | show | quit";
+
+    static void Main()
+    {
+        Host.Echo = true;
+        Scenes.Launch();
+        Console.WriteLine("Scene " + Host.SceneName + ". Commands: " + Help);
+        string line;
+        while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string[] w = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0) continue;
+            Console.WriteLine("> " + line.Trim());
+            switch (w[0])
+            {
+                case "frames": Host.RunFrames(int.Parse(w[1])); break;
+                case "seconds": Host.RunSeconds(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
+                case "click": if (!Host.Click(Named(line.Trim().Substring(6)))) Console.WriteLine("no active button " + line.Trim().Substring(6)); break;
+                case "touch" when w.Length > 1 && w[1] == "down": Host.TouchDown(new Vector2(Screen.width / 2, Screen.height / 4)); Host.RunFrames(1); break;
+                case "touch" when w.Length > 2 && w[1] == "move":
+                    string[] d = w[2].Split(' ');
+                    Host.TouchMove(new Vector2(float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture)));
+                    Host.RunFrames(1);
+                    break;
+                case "touch" when w.Length > 1 && w[1] == "up": Host.TouchUp(); Host.RunFrames(1); break;
+                case "key" when w.Length > 1 && w[1] == "escape": Host.PressKey(KeyCode.Escape); Host.RunFrames(1); break;
+                case "type" when w.Length > 2:
+                    InputField field = Named(w[1])?.GetComponent<InputField>();
+                    if (field == null) Console.WriteLine("no input field " + w[1]); else Host.Type(field, w[2]);
+                    break;
+                case "type" when w.Length == 2:
+                    InputField empty = Named(w[1])?.GetComponent<InputField>();
+                    if (empty != null) Host.Type(empty, "");
+                    break;
+                case "pause": Host.Pause(); break;
+                case "resume": Host.Resume(); break;
+                case "show": Show(); break;
+                case "quit": Host.Quit(); break;
+                default: Console.WriteLine(Help); break;
+            }
+        }
+        if (!Host.QuitRequested) Host.Quit();
+    }
+
+    /// <summary>The active object of that name; a copy made by Instantiate answers to its prefab's name too.</summary>
+    static GameObject Named(string name) => Host.Find(name) ?? Host.Find(name + "(Clone)");
+
+    static void Show()
+    {
+        Console.WriteLine("scene: " + Host.SceneName);
+        foreach (GameObject g in Host.Objects().Where(o => o.transform.parent == null)) ShowTexts(g);
+        GameManager gm = GameManager.instance;
+        if (gm == null) return;
+        Console.WriteLine("cash: " + gm.currencyController.cash + "  gems: " + gm.currencyController.gems
+            + "  gas: " + gm.GetComponent<GasBehaviour>().gasCurrentCount + " / " + gm.GetComponent<GasBehaviour>().gasCount
+            + "  level: " + gm.stateController.currentGameLevel + "  tutorial step: " + gm.stateController.tutCurrStep);
+    }
+
+    static void ShowTexts(GameObject g)
+    {
+        if (!g.activeInHierarchy) return;
+        Text text = g.GetComponent<Text>();
+        if (text != null && text.text != "") Console.WriteLine("  " + (g.name == "Text" ? g.transform.parent.name : g.name) + ": " + text.text);
+        for (int i = 0; i < g.transform.childCount; i++) ShowTexts(g.transform.GetChild(i).gameObject);
+    }
+}

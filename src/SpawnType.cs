@@ -1,0 +1,8 @@
+/// <summary>
+/// What a SpawnModel entry spawns.
+/// </summary>
+public enum SpawnType
+{
+    Missile,
+    RoadBlock
+}
