@@ -27,12 +27,12 @@ static class MenuScenes
 
     static void MainScene()
     {
-        // The GameManager is made first, so that it wakes before the HUD that reads it.
+        // The GameManager and the sound pool are made first, so that they start before the HUD uses them.
         GameManager gm = Common.GameManagerObject(null);
+        Common.SoundPool();
         GameObject canvas = Ui("Canvas", null, 1080, 1920, typeof(Canvas));
         GameObject hud = Ui("Hud", canvas.transform, 1080, 1920, typeof(MainHudView), typeof(AudioSource));
         gm.mainHudRef = hud;
-        Common.SoundPool();
         Common.Fade();
         var view = hud.GetComponent<MainHudView>();
         view.canvas = canvas.GetComponent<Canvas>();
@@ -73,6 +73,7 @@ static class MenuScenes
         garage.backButton = Ui("garageBackButton", garage.topPanel, 100, 100, typeof(Button)).GetComponent<Button>();
         garage.centerReference = Ui("centerReference", bottom, 10, 10).GetComponent<RectTransform>();
         garage.scrollPanel = Ui("carStrip", bottom, 6000, 400).GetComponent<RectTransform>();
+        garage.carNameText = Ui("carNameText", bottom, 400, 80, typeof(Text)).GetComponent<Text>();
         garage.nextBtn = Ui("nextBtn", bottom, 100, 100, typeof(Button));
         garage.prevBtn = Ui("prevBtn", bottom, 100, 100, typeof(Button));
         garage.carUpgradePanel = Ui("carUpgradePanel", bottom, 1080, 600).GetComponent<RectTransform>();

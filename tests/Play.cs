@@ -33,8 +33,10 @@ static class Play
         Scenes.Launch();
         Host.RunSeconds(10);
         Assert.Equal("Main_Scene", Host.SceneName);
-        Assert.Empty(Host.Errors);
+        NoErrors();
     }
+
+    public static void NoErrors() => Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
 
     public static GameObject Find(string name) => Host.Find(name) ?? Host.Find(name + "(Clone)");
 
