@@ -815,6 +815,7 @@ public class Done_GameController : MonoBehaviour
         // Each continue gives 5 seconds of nitrous, which speeds the player away from where they
         // died.
         powerUpNitrousDuration = 5.0f; //5 seconds of boost on continue
+        powerUpNitrousIsActive = true; // immune from the next physics step, before Update sees the duration
 
         playerDead = false;
         playerDeadPanel.SetActive(false);

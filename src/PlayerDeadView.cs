@@ -43,6 +43,7 @@ public class PlayerDeadView : MonoBehaviour
         gameObject.SetActive(false);
 
         References.Instance.gameController.noContinue = true;
+        References.Instance.gameController.gameOver = true; // as a declining tap does: the score stops counting
         References.Instance.gameController.overTheGame();
     }
 

@@ -7,6 +7,12 @@ namespace UnityEngine
 {
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
+    public static class Physics
+    {
+        /// <summary>A project setting; the host sets it as the game's project does.</summary>
+        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+    }
+
     public class Rigidbody : Component
     {
         public Vector3 velocity;
@@ -33,7 +39,7 @@ namespace UnityEngine
         internal void Step(float dt)
         {
             if (isKinematic) return;
-            velocity += force * Time.fixedDeltaTime;
+            velocity += force * Time.fixedDeltaTime + (useGravity ? Physics.gravity * dt : Vector3.zero);
             force = Vector3.zero;
             velocity *= Mathf.Max(0, 1 - drag * dt);
             transform.position += velocity * dt;
