@@ -60,7 +60,8 @@ static class Program
 
     static void Show()
     {
-        Console.WriteLine("scene: " + Host.SceneName);
+        var tagged = Host.Objects().Where(o => o.activeInHierarchy && o.tag != "Untagged").GroupBy(o => o.tag).Select(g => g.Key + " x" + g.Count());
+        Console.WriteLine("scene: " + Host.SceneName + (tagged.Any() ? " (" + string.Join(", ", tagged) + ")" : ""));
         foreach (GameObject g in Host.Objects().Where(o => o.transform.parent == null)) ShowTexts(g);
         GameManager gm = GameManager.instance;
         if (gm == null) return;
