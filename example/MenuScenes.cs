@@ -38,7 +38,7 @@ static class MenuScenes
         view.canvas = canvas.GetComponent<Canvas>();
 
         // The menu buttons sit together in one group, the HUD's third child.
-        Ui("TopPanel", hud.transform, 1080, 200);
+        Ui("TopBar", hud.transform, 1080, 200);
         Ui("CarDisplay", hud.transform, 600, 600);
         Transform buttons = Ui("MenuButtons", hud.transform, 1080, 300).transform;
         view.startGameButton = Ui("startGameButton", buttons, 300, 120, typeof(Button), typeof(Animation)).GetComponent<Button>();
@@ -68,7 +68,7 @@ static class MenuScenes
     {
         var garage = Ui("Garage", canvas, 1080, 1920, typeof(CarSelectionPanel)).GetComponent<CarSelectionPanel>();
         garage.topPanel = Inactive(Ui("garageTop", garage.transform, 1080, 200)).GetComponent<RectTransform>();
-        garage.bottomPanel = Inactive(Ui("garageBottom", garage.transform, 1080, 1700)).GetComponent<RectTransform>();
+        garage.bottomPanel = Inactive(Ui("garageBottomPanel", garage.transform, 1080, 1700)).GetComponent<RectTransform>();
         Transform bottom = garage.bottomPanel;
         garage.backButton = Ui("garageBackButton", garage.topPanel, 100, 100, typeof(Button)).GetComponent<Button>();
         garage.centerReference = Ui("centerReference", bottom, 10, 10).GetComponent<RectTransform>();
@@ -91,7 +91,7 @@ static class MenuScenes
     {
         var shop = Ui("PowerUpShop", canvas, 1080, 1920, typeof(CarUpgradesPanel)).GetComponent<CarUpgradesPanel>();
         shop.topPanel = Inactive(Ui("upgradesTop", shop.transform, 1080, 200)).GetComponent<RectTransform>();
-        shop.bottomPanel = Inactive(Ui("upgradesBottom", shop.transform, 1080, 1700)).GetComponent<RectTransform>();
+        shop.bottomPanel = Inactive(Ui("upgradesBottomPanel", shop.transform, 1080, 1700)).GetComponent<RectTransform>();
         shop.backButton = Ui("upgradesBackButton", shop.topPanel, 100, 100, typeof(Button)).GetComponent<Button>();
         return Fill(shop, shop.bottomPanel);
     }

@@ -62,6 +62,8 @@ static class Program
     {
         var tagged = Host.Objects().Where(o => o.activeInHierarchy && o.tag != "Untagged").GroupBy(o => o.tag).Select(g => g.Key + " x" + g.Count());
         Console.WriteLine("scene: " + Host.SceneName + (tagged.Any() ? " (" + string.Join(", ", tagged) + ")" : ""));
+        var open = Host.Objects().Where(o => o.activeInHierarchy && (o.name.Contains("Panel") || o.name.Contains("PopUp") || o.name.Contains("Popup")));
+        Console.WriteLine("open: " + string.Join(", ", open.Select(o => o.name)));
         foreach (GameObject g in Host.Objects().Where(o => o.transform.parent == null)) ShowTexts(g);
         GameManager gm = GameManager.instance;
         if (gm == null) return;

@@ -198,7 +198,7 @@ public class MenuTests
         Play.Click("CarPurchasedPanel");
         Play.Click("garageBackButton");
         Host.RunSeconds(0.5f);
-        Assert.False(Active("garageBottom"));
+        Assert.False(Active("garageBottomPanel"));
         Assert.Equal(1, ObscuredPrefs.GetInt(BBConstants.PLAYER_CURRENT_EQUIPPED_CAR));
         Assert.Equal(2, ObscuredPrefs.GetInt(BBConstants.PLAYER_OWNED_CARS));
         Assert.Equal("Player_Car_1", Play.Find("playerCarIcon").GetComponent<PlayerCarIconScript>().car.GetComponent<Image>().sprite.name);
@@ -242,7 +242,7 @@ public class MenuTests
         Play.Click("goToShopBtn");
         Host.RunSeconds(0.5f);
         Assert.False(Active("GetMoreCurrencyPopUp"));
-        Assert.False(Active("garageBottom"));
+        Assert.False(Active("garageBottomPanel"));
         Assert.True(Active("ShopPanel"));
     }
 
