@@ -28,7 +28,7 @@ static class Program
             {
                 case "frames": Host.RunFrames(int.Parse(w[1])); break;
                 case "seconds": Host.RunSeconds(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
-                case "click": if (!Host.Click(Named(line.Trim().Substring(6)))) Console.WriteLine("no active button " + line.Trim().Substring(6)); break;
+                case "click" when w.Length > 1: if (!Host.Click(Named(w[1]))) Console.WriteLine("no active button " + w[1]); break;
                 case "touch" when w.Length > 1 && w[1] == "down": Host.TouchDown(new Vector2(Screen.width / 2, Screen.height / 4)); Host.RunFrames(1); break;
                 case "touch" when w.Length > 2 && w[1] == "move":
                     string[] d = w[2].Split(' ');
@@ -37,13 +37,10 @@ static class Program
                     break;
                 case "touch" when w.Length > 1 && w[1] == "up": Host.TouchUp(); Host.RunFrames(1); break;
                 case "key" when w.Length > 1 && w[1] == "escape": Host.PressKey(KeyCode.Escape); Host.RunFrames(1); break;
-                case "type" when w.Length > 2:
+                case "type" when w.Length > 1:
                     InputField field = Named(w[1])?.GetComponent<InputField>();
-                    if (field == null) Console.WriteLine("no input field " + w[1]); else Host.Type(field, w[2]);
-                    break;
-                case "type" when w.Length == 2:
-                    InputField empty = Named(w[1])?.GetComponent<InputField>();
-                    if (empty != null) Host.Type(empty, "");
+                    int start = line.IndexOf(w[1]) + w[1].Length + 1;
+                    if (field == null) Console.WriteLine("no input field " + w[1]); else Host.Type(field, start < line.Length ? line.Substring(start) : "");
                     break;
                 case "pause": Host.Pause(); break;
                 case "resume": Host.Resume(); break;
@@ -55,15 +52,36 @@ static class Program
         if (!Host.QuitRequested) Host.Quit();
     }
 
-    /// <summary>The active object of that name; a copy made by Instantiate answers to its prefab's name too.</summary>
-    static GameObject Named(string name) => Host.Find(name) ?? Host.Find(name + "(Clone)");
+    /// <summary>
+    /// The active object of that name; a copy made by Instantiate answers to its prefab's name too.
+    /// A path such as EnterYourNamePopUp/goToShopBtn picks the one inside that object.
+    /// </summary>
+    static GameObject Named(string path)
+    {
+        string[] parts = path.Split('/');
+        GameObject g = Host.Find(parts[0]) ?? Host.Find(parts[0] + "(Clone)");
+        for (int i = 1; g != null && i < parts.Length; i++) g = Inside(g.transform, parts[i]);
+        return g;
+    }
+
+    static GameObject Inside(Transform parent, string name)
+    {
+        foreach (Transform child in parent)
+        {
+            if (!child.gameObject.activeInHierarchy) continue;
+            if (child.name == name) return child.gameObject;
+            GameObject found = Inside(child, name);
+            if (found != null) return found;
+        }
+        return null;
+    }
 
     static void Show()
     {
         var tagged = Host.Objects().Where(o => o.activeInHierarchy && o.tag != "Untagged").GroupBy(o => o.tag).Select(g => g.Key + " x" + g.Count());
         Console.WriteLine("scene: " + Host.SceneName + (tagged.Any() ? " (" + string.Join(", ", tagged) + ")" : ""));
         var open = Host.Objects().Where(o => o.activeInHierarchy && (o.name.Contains("Panel") || o.name.Contains("PopUp") || o.name.Contains("Popup")));
-        Console.WriteLine("open: " + string.Join(", ", open.Select(o => o.name)));
+        if (open.Any()) Console.WriteLine("open: " + string.Join(", ", open.Select(o => o.name)));
         foreach (GameObject g in Host.Objects().Where(o => o.transform.parent == null)) ShowTexts(g);
         GameManager gm = GameManager.instance;
         if (gm == null) return;
