@@ -10,8 +10,8 @@ public class FlowTests
 
     static string Panel() => Play.Find("TutorialPanel").GetComponent<TutorialDescription>().tutorialText.text;
 
-    /// <summary>Starts a race from the menu, loses it at once and taps back to the menu.</summary>
-    static void RaceAndLose()
+    /// <summary>Starts a race from the menu, loses it and taps; the menu is back after 66 frames.</summary>
+    static void RaceAndLose(int framesAfterTap = 66)
     {
         Play.Click("startGameButton");
         Host.RunSeconds(1.1f);
@@ -23,7 +23,7 @@ public class FlowTests
         Host.TouchDown(Vector2.zero);
         Host.RunFrames(2);
         Host.TouchUp();
-        Host.RunSeconds(1.1f);
+        Host.RunFrames(framesAfterTap);
     }
 
     [Fact]
@@ -143,14 +143,7 @@ public class FlowTests
         Play.ToMenu();
         RaceAndLose();
         RaceAndLose();
-        Play.Click("startGameButton");
-        Host.RunSeconds(4.1f);
-        References.Instance.Hero.GetComponent<HealthBehaviour>().updateHP(-1000000);
-        Host.RunSeconds(0.5f);
-        Host.TouchDown(Vector2.zero);
-        Host.RunFrames(2);
-        Host.TouchUp();
-        Host.RunFrames(1);
+        RaceAndLose(1);
         int gems = Play.Game.currencyController.gems;
         Assert.True(Active("WatchAdToEarnPopup"));
         Assert.Equal("Game_Scene", Host.SceneName);
