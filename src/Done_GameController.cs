@@ -189,6 +189,7 @@ public class Done_GameController : MonoBehaviour
             if (References.Instance.genericInput.touchCount > 0
                 && References.Instance.genericInput.touches[0].phase == TouchPhase.Began)
             {
+                restart = false; // one tap leaves; another before the load must not count the race again
                 Time.timeScale = 1;
 
                 int raceCount = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("RaceCount", 0);
@@ -532,10 +533,9 @@ public class Done_GameController : MonoBehaviour
                         {
                             currLane = UnityEngine.Random.Range(0, carCollidersCpy.Count);
 
-                            // currLane indexes the shrinking copy, while patternOccupiedLanes is
-                            // indexed as if it held every lane, so the two line up only until the
-                            // first RemoveAt.
-                            if (carCollidersCpy[currLane].GetComponent<ColliderState>().isFree() && !spawnObj.GetComponent<SpawnDynamicPatternBehaviour>().patternOccupiedLanes[currLane])
+                            // currLane indexes the shrinking copy; patternOccupiedLanes is indexed
+                            // by the lane's place in carColliders.
+                            if (carCollidersCpy[currLane].GetComponent<ColliderState>().isFree() && !spawnObj.GetComponent<SpawnDynamicPatternBehaviour>().patternOccupiedLanes[carColliders.IndexOf(carCollidersCpy[currLane])])
                             {
                                 freeSpawnPoint = carCollidersCpy[currLane].transform;
                                 laneFound = true;
@@ -789,7 +789,7 @@ public class Done_GameController : MonoBehaviour
         // Rep earned is the truncated score, and the same value goes to level progress and to the
         // high score check.
         GameManager.instance.stateController.playerLevelProgress += (int)score;
-        if(score > GameManager.instance.stateController.playerHighScore)
+        if((int)score > GameManager.instance.stateController.playerHighScore)
         {
             gameplayProgressPanel.GetComponent<GameplayProgressView>().newHighScore = true;
             GameManager.instance.stateController.playerHighScore = (int)score;

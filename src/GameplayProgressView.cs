@@ -63,7 +63,7 @@ public class GameplayProgressView : MonoBehaviour {
         switch (References.Instance.gameController.bossStatus)
         {
             case 0:
-                bossUnreachedText.text = (int)(boss.requiredRep - References.Instance.gameController.score) + " Rep Until Next Boss";
+                bossUnreachedText.text = (boss.requiredRep - (int)References.Instance.gameController.score) + " Rep Until Next Boss";
                 bossUnreached.SetActive(true);
                 break;
             case 1:
