@@ -13,8 +13,6 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool IsReady(string placementId = null) => true;
-
         public static void Show(string placementId = null, ShowOptions options = null)
         {
             Debug.Log("Ad shown: " + placementId);

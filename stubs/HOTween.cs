@@ -45,8 +45,7 @@ namespace Holoville.HOTween
         internal float duration, elapsed;
         internal TweenParms parms;
         internal object[] from;
-        public bool isComplete { get; internal set; }
-        public void Kill() { isComplete = true; }
+        internal bool isComplete;
     }
 
     public static class HOTween

@@ -14,8 +14,7 @@ namespace StandIn
 {
     public static class Host
     {
-        /// <summary>Everything Debug.Log printed since boot; errors also hold uncaught script exceptions.</summary>
-        public static IReadOnlyList<string> Log => Engine.log;
+        /// <summary>Errors logged since boot, uncaught script exceptions among them.</summary>
         public static IReadOnlyList<string> Errors => Engine.errors;
         public static IReadOnlyList<(TimeSpan delay, string title, string message)> Notifications => NotificationManager.scheduled;
         public static IReadOnlyList<string> OpenedUrls => Application.openedUrls;

@@ -5,8 +5,6 @@ using System;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public static class Physics
     {
         /// <summary>A project setting; the host sets it as the game's project does.</summary>
@@ -25,16 +23,10 @@ namespace UnityEngine
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void MovePosition(Vector3 p) => transform.position = p;
         public void MoveRotation(Quaternion q) => transform.rotation = q;
 
         /// <summary>A force acts over one fixed step of 0.02 s, as in Unity's default physics.</summary>
-        public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
-        {
-            if (mode == ForceMode.Impulse) velocity += f / mass;
-            else if (mode == ForceMode.VelocityChange) velocity += f;
-            else force += mode == ForceMode.Force ? f / mass : f;
-        }
+        public void AddForce(Vector3 f) => force += f / mass;
 
         internal void Step(float dt)
         {
@@ -54,7 +46,6 @@ namespace UnityEngine
         static int next;
         [NonSerialized] internal readonly int id = ++next;
         public bool enabled = true;
-        public bool isTrigger = true;
         public Vector3 center;
         public Vector3 size = Vector3.one;
 
@@ -74,7 +65,6 @@ namespace UnityEngine
         public Material(Material source) { if (source != null) color = source.color; }
         public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
         public void SetTextureOffset(string name, Vector2 offset) => offsets[name] = offset;
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
     }
 
     public class Renderer : Component
@@ -82,13 +72,11 @@ namespace UnityEngine
         public bool enabled = true;
         [NonSerialized] Material shared;
         public Material sharedMaterial { get => shared ??= new Material(null) { name = name }; set => shared = value; }
-        public Material material { get => sharedMaterial; set => shared = value; }
     }
 
     public class SpriteRenderer : Renderer
     {
         public Color color = Color.white;
-        public Sprite sprite;
     }
 
     public class AudioClip : Object
@@ -105,7 +93,6 @@ namespace UnityEngine
         public float volume = 1;
         public float pitch = 1;
         public bool loop;
-        public bool playOnAwake;
         [NonSerialized] bool playing;
         [NonSerialized] float startedAt;
 
@@ -134,7 +121,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
         public static Camera main
         {
             get

@@ -30,7 +30,6 @@ namespace UnityEngine
 
         /// <summary>Takes effect at the end of the frame, or once t seconds of game time have passed.</summary>
         public static void Destroy(Object obj, float t = 0f) => Engine.ScheduleDestroy(obj, t);
-        public static void DontDestroyOnLoad(Object obj) { if (obj is Component c) obj = c.gameObject; if (obj is GameObject g) g.keepOnLoad = true; }
     }
 
     public sealed class GameObject : Object
@@ -38,7 +37,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool activeSelfFlag = true;
         [NonSerialized] internal bool isAsset;
-        [NonSerialized] internal bool keepOnLoad;
         public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
@@ -55,7 +53,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => activeSelfFlag && !destroyed && (transform.parentTransform == null || transform.parentTransform.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type)
@@ -63,7 +60,6 @@ namespace UnityEngine
             foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
             return null;
         }
-        public T[] GetComponents<T>() { var l = new List<T>(); foreach (Component c in components) if (c is T t) l.Add(t); return l.ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)FindInChildren(this, typeof(T), includeInactive);
         static Component FindInChildren(GameObject g, Type type, bool includeInactive)
@@ -107,12 +103,6 @@ namespace UnityEngine
             foreach (GameObject g in Engine.LiveObjects()) if (g.tag == tag && g.activeInHierarchy) return g;
             return null;
         }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (GameObject g in Engine.LiveObjects()) if (g.tag == tag && g.activeInHierarchy) l.Add(g);
-            return l.ToArray();
-        }
         public static GameObject Find(string name)
         {
             foreach (GameObject g in Engine.LiveObjects()) if (g.name == name && g.activeInHierarchy) return g;
@@ -130,9 +120,6 @@ namespace UnityEngine
         public T GetComponent<T>() => owner.GetComponent<T>();
         public Component GetComponent(Type type) => owner.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() where T : Component => owner.GetComponentInParent<T>();
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
-        public bool CompareTag(string t) => owner.tag == t;
     }
 
     public class Behaviour : Component
@@ -148,7 +135,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb && owner != null && owner.activeInHierarchy) Engine.EnabledChanged(mb, value);
             }
         }
-        public bool isActiveAndEnabled => enabledFlag && owner.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -156,12 +142,9 @@ namespace UnityEngine
         [NonSerialized] internal bool awoken, started, onEnableCalled;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
         /// <summary>Calls the named method on this behaviour after time seconds of game time.</summary>
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
-        public void CancelInvoke() => Engine.CancelInvokes(this);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -201,11 +184,9 @@ namespace UnityEngine
         }
 
         public Transform parent { get => parentTransform; set => SetParent(value, true); }
-        public Transform root => parentTransform == null ? this : parentTransform.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
-        public Transform Find(string n) { foreach (Transform c in children) if (c.name == n) return c; return null; }
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -228,9 +209,7 @@ namespace UnityEngine
 
         List<Transform> Siblings => parentTransform?.children;
         public void SetAsLastSibling() { var s = Siblings; if (s == null) return; s.Remove(this); s.Add(this); }
-        public void SetAsFirstSibling() { var s = Siblings; if (s == null) return; s.Remove(this); s.Insert(0, this); }
         public void SetSiblingIndex(int index) { var s = Siblings; if (s == null) return; s.Remove(this); s.Insert(Mathf.Clamp(index, 0, s.Count), this); }
-        public int GetSiblingIndex() => Siblings?.IndexOf(this) ?? 0;
     }
 
     /// <summary>The anchored position is the local x and y; the rect is a size centred on it.</summary>
@@ -260,7 +239,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute

@@ -10,7 +10,6 @@ namespace UnityEngine
         internal const float FrameLength = 1f / 60f;
         public static float timeScale { get; set; } = 1;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime => FrameLength;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
@@ -49,7 +48,6 @@ namespace UnityEngine
 
         public static int touchCount => touchList.Count;
         public static Touch[] touches => touchList.ToArray();
-        public static Touch GetTouch(int index) => touchList[index];
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetButton(string buttonName) => buttonName == "Fire1" && (mouseHeld || touchList.Count > 0);
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
@@ -83,7 +81,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Engine.Log(message + "");
-        public static void LogWarning(object message) => Engine.Log(message + "");
         public static void LogError(object message) => Engine.Log(message + "", true);
         public static void LogException(Exception exception) => Engine.Exception(exception);
     }
