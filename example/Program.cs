@@ -53,13 +53,12 @@ static class Program
     }
 
     /// <summary>
-    /// The active object of that name; a copy made by Instantiate answers to its prefab's name too.
-    /// A path such as EnterYourNamePopUp/goToShopBtn picks the one inside that object.
+    /// The active object of that name (Host.Find). A path such as EnterYourNamePopUp/goToShopBtn picks the one inside that object.
     /// </summary>
     static GameObject Named(string path)
     {
         string[] parts = path.Split('/');
-        GameObject g = Host.Find(parts[0]) ?? Host.Find(parts[0] + "(Clone)");
+        GameObject g = Host.Find(parts[0]);
         for (int i = 1; g != null && i < parts.Length; i++) g = Inside(g.transform, parts[i]);
         return g;
     }

@@ -107,8 +107,8 @@ namespace StandIn
 
         public static void PressKey(KeyCode key) => Input.keysDown.Add(key);
 
-        /// <summary>The active object of that name, if any.</summary>
-        public static GameObject Find(string name) => GameObject.Find(name);
+        /// <summary>The active object of that name; a copy made by Instantiate answers to its original's name too.</summary>
+        public static GameObject Find(string name) => GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
 
         /// <summary>What a tap on the button does: its onClick, if it is active and interactable.</summary>
         public static bool Click(GameObject target)

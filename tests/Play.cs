@@ -38,7 +38,7 @@ static class Play
 
     public static void NoErrors() => Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
 
-    public static GameObject Find(string name) => Host.Find(name) ?? Host.Find(name + "(Clone)");
+    public static GameObject Find(string name) => Host.Find(name);
 
     public static void Click(string name) => Assert.True(Host.Click(Find(name)), "no active button " + name);
 
