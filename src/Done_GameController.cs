@@ -859,6 +859,7 @@ public class Done_GameController : MonoBehaviour
         if (target.tag == "Player")
         {
             Destroy(target);
+            if (endGame) return; // once the run has ended, losing the car offers no continue
             // Tapping the death panel, or having too few gems, leads to overTheGame, which shows
             // the progress panel with this header.
             gameplayProgressPanel.GetComponent<GameplayProgressView>().popupHeader.text = "Mission Progress";

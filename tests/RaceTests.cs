@@ -452,6 +452,31 @@ public class RaceTests
     }
 
     [Fact]
+    public void A_car_lost_after_the_boss_has_fallen_opens_no_continue_and_counts_the_rewards_once()
+    {
+        Race(() => ObscuredPrefs.SetInt(BBConstants.CURRENT_CURRENCY_GEMS, 5));
+        Host.TouchDown(Finger);
+        Host.RunFrames(1);
+        Toughen();
+        GC.score = 299.99f;
+        Host.RunSeconds(3);
+        Shoot(0, 20, 20000);
+        Host.RunFrames(2);
+        Assert.True(GC.gameplayProgressPanel.activeSelf);
+        KillHero();
+        Host.RunFrames(2);
+        Assert.False(GC.playerDeadPanel.activeSelf);
+        Assert.Equal(1, Time.timeScale);
+        Host.RunSeconds(6);
+        Assert.Equal("New High Score", Progress.popupHeader.text);
+        Play.NoErrors();
+
+        Play.ToMenu();
+        Assert.Equal(300, Play.Game.stateController.playerLevelProgress);
+        Assert.Equal(5, Play.Game.currencyController.gems);
+    }
+
+    [Fact]
     public void The_third_race_of_a_player_with_two_cars_asks_for_a_rating_on_the_way_back()
     {
         Race(() => ObscuredPrefs.SetInt(BBConstants.PLAYER_OWNED_CARS, 2));
