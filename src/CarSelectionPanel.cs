@@ -299,7 +299,7 @@ public class CarSelectionPanel: MonoBehaviour{
 		int unlockedMainWeaponLevel = GameManager.instance.playerGarageData.unlockedWeaponLevels[index];
 		int unlockedSecondaryWeaponLevel = GameManager.instance.playerGarageData.unlockedSecondaryWeaponLevels[index];
 		// A main weapon is drawn only on owned cars. Secondary weapons are drawn whenever
-		// unlocked.
+		// unlocked; the previous side guns are removed either way, so a car without them shows none.
 		if(unlockedMainWeaponLevel >= 0 && GameManager.instance.playerGarageData.unlockedCars > index){
 			if(script.mainWeapon != null){
 				Destroy(script.mainWeapon);
@@ -308,13 +308,13 @@ public class CarSelectionPanel: MonoBehaviour{
 			Vector2 weaponPosition = GameManager.instance.UIMainWeaponPositionsList[index];
 			script.mainWeapon.GetComponent<RectTransform>().anchoredPosition = weaponPosition;
 		}
+		if(script.leftWeapon != null){
+			Destroy(script.leftWeapon);
+		}
+		if(script.rightWeapon != null){
+			Destroy(script.rightWeapon);
+		}
 		if(unlockedSecondaryWeaponLevel >= 0 ){
-			if(script.leftWeapon != null){
-				Destroy(script.leftWeapon);
-			}
-			if(script.rightWeapon != null){
-				Destroy(script.rightWeapon);
-			}
 			script.leftWeapon = Instantiate(Resources.Load("UI/Weapons/LeftWeapons/LeftWeapon_"+unlockedSecondaryWeaponLevel, typeof(GameObject)) as GameObject, parentObject.GetComponent<RectTransform>());
 			// The left weapon mirrors the right one's stored position across the car's vertical
 			// axis by negating x.
@@ -501,12 +501,12 @@ public class CarSelectionPanel: MonoBehaviour{
 	
 	public void BackButtonClicked(){
 		GenericHelper.PlaySound("SFX/MenuSFX/BtnClick", 1f);
-		// Leaving on a locked car keeps the previous selection.
+		// Leaving on a locked car keeps the previous selection; the menu car is redrawn either way.
 		if(centerContender < GameManager.instance.playerGarageData.unlockedCars){
 			GameManager.instance.playerGarageData.currentSelectedCar = centerContender;
 			GameManager.instance.stateController.saveState();
-			GameManager.instance.mainHudRef.GetComponent<MainHudView>().ShowSelectedCar();
 		}
+		GameManager.instance.mainHudRef.GetComponent<MainHudView>().ShowSelectedCar();
 		HOTween.To(topPanel, 0.1f, new TweenParms().Prop("anchoredPosition",new Vector2(0,topPanel.rect.height)).OnComplete(()=>{
 			topPanel.gameObject.SetActive(false);
 		}));

@@ -230,6 +230,36 @@ public class MenuTests
     }
 
     [Fact]
+    public void The_menu_car_is_redrawn_as_the_selected_car_is_now_whichever_car_the_garage_is_left_on()
+    {
+        Play.FinishedTutorial(() =>
+        {
+            ObscuredPrefs.SetInt(BBConstants.CURRENT_CURRENCY_CASH, 400);
+            ObscuredPrefs.SetInt(BBConstants.PLAYER_OWNED_CARS, 2);
+            ObscuredPrefs.SetString(BBConstants.PLAYER_OWNED_SECONDARY_WEAPONS, "1" + string.Concat(Enumerable.Repeat(":-1", 14)));
+        });
+        Play.ToMenu();
+        var icon = Play.Find("playerCarIcon").GetComponent<PlayerCarIconScript>();
+        Assert.Equal("LeftWeapon_1(Clone)", icon.leftWeapon.name);
+        OpenGarage();
+        Play.Click("nextBtn");
+        Host.RunSeconds(0.5f);
+        Play.Click("garageBackButton");
+        Host.RunSeconds(0.5f);
+        Assert.Equal("Player_Car_1", icon.car.GetComponent<Image>().sprite.name);
+        Assert.True(icon.leftWeapon == null && icon.rightWeapon == null);
+
+        OpenGarage();
+        Play.Click("weaponUpgradeButton");
+        Play.Click("nextBtn");
+        Host.RunSeconds(0.5f);
+        Play.Click("garageBackButton");
+        Host.RunSeconds(0.5f);
+        Assert.Equal(1, Play.Game.playerGarageData.currentSelectedCar);
+        Assert.Equal("MainWeapon_1(Clone)", icon.mainWeapon.name);
+    }
+
+    [Fact]
     public void Too_little_currency_opens_the_popup_whose_shop_button_closes_the_garage_for_the_shop()
     {
         Play.FinishedTutorial();
