@@ -87,7 +87,7 @@ public class StateController {
 	}
 
 	public string playerName {
-		get { return ObscuredPrefs.GetString(BBConstants.PLAYER_NAME, "Player"); }
+		get { return ObscuredPrefs.GetString(BBConstants.PLAYER_NAME, string.Empty); }
 		set { ObscuredPrefs.SetString(BBConstants.PLAYER_NAME, value); }
 	}
 

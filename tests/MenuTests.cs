@@ -25,7 +25,7 @@ public class MenuTests
         Assert.Equal("5 / 5", Play.Text("currentGasCount"));
         Assert.Equal("Red Skull", Play.Text("bossName"));
         Assert.Equal("300", Play.Text("bossRepText"));
-        Assert.Equal("Player", Play.Text("playerNameEdit"));
+        Assert.Equal("", Play.Text("playerNameEdit"));
         Play.NoErrors();
     }
 
@@ -309,7 +309,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J8_the_name_popup_saves_a_trimmed_name_and_a_blank_one_restores_the_default()
+    public void J8_the_name_popup_saves_a_trimmed_name_and_a_blank_one_leaves_it_empty()
     {
         Play.FinishedTutorial();
         Play.ToMenu();
@@ -333,7 +333,12 @@ public class MenuTests
         Host.RunSeconds(0.5f);
 
         Play.ToMenu();
-        Assert.Equal("Player", Play.Text("playerNameEdit"));
+        Assert.Equal("", Play.Text("playerNameEdit"));
+        Play.Click("playerNameEdit");
+        Host.RunSeconds(0.5f);
+        Assert.Equal("", Play.Find("nameField").GetComponent<InputField>().text);
+        Play.Click("goToShopBtn");
+        Assert.False(ObscuredPrefs.HasKey(BBConstants.PLAYER_NAME));
     }
 
     [Fact]
