@@ -82,12 +82,31 @@ static class Program
         var open = Host.Objects().Where(o => o.activeInHierarchy && (o.name.Contains("Panel") || o.name.Contains("PopUp") || o.name.Contains("Popup")));
         if (open.Any()) Console.WriteLine("open: " + string.Join(", ", open.Select(o => o.name)));
         foreach (GameObject g in Host.Objects().Where(o => o.transform.parent == null)) ShowTexts(g);
+        foreach (InputField field in Active<InputField>()) Console.WriteLine("  " + field.name + " holds: \"" + field.text + "\"");
+        var badges = Active<NotificationIcon>().Where(b => b.notificationIcon != null);
+        if (badges.Any()) Console.WriteLine("badges: " + string.Join(", ", badges.Select(b => b.name + (b.notificationIcon.activeSelf ? " on" : " off"))));
+        foreach (MainHudView hud in Active<MainHudView>())
+        {
+            PlayerCarIconScript car = hud.playerCarIcon.GetComponent<PlayerCarIconScript>();
+            var parts = new[] { car.car, car.mainWeapon, car.leftWeapon, car.rightWeapon }.Where(o => o != null);
+            Console.WriteLine("menu car: " + string.Join(", ", parts.Select(o => o == car.car ? o.GetComponent<Image>().sprite?.name : o.name.Replace("(Clone)", ""))));
+        }
+        foreach (AudioSource music in Active<MainHudView>().Select(h => h.GetComponent<AudioSource>()).Concat(Active<Done_GameController>().Select(c => c.GetComponent<AudioSource>())))
+            Console.WriteLine("music: " + (music.clip == null ? "none" : music.clip.name) + (music.isPlaying ? " (playing)" : ""));
+        var bars = Active<HPBarHandler>();
+        if (bars.Any()) Console.WriteLine("health: " + string.Join(", ", bars.Select(b => b.name + " " + Math.Round(b.GetComponent<Image>().fillAmount * 100) + "%")));
+        foreach (GameplayProgressView end in Active<GameplayProgressView>())
+            Console.WriteLine("boss: " + string.Join(", ", new[] { end.bossUnreached, end.bossReached, end.bossDefeated }.Where(o => o.activeSelf).Select(o => o.name)));
         GameManager gm = GameManager.instance;
         if (gm == null) return;
         Console.WriteLine("cash: " + gm.currencyController.cash + "  gems: " + gm.currencyController.gems
             + "  gas: " + gm.GetComponent<GasBehaviour>().gasCurrentCount + " / " + gm.GetComponent<GasBehaviour>().gasCount
-            + "  level: " + gm.stateController.currentGameLevel + "  tutorial step: " + gm.stateController.tutCurrStep);
+            + "  level: " + gm.stateController.currentGameLevel + "  tutorial step: " + gm.stateController.tutCurrStep
+            + "  notifications: " + Host.Notifications.Count);
     }
+
+    static System.Collections.Generic.IEnumerable<T> Active<T>() where T : Component =>
+        Host.Objects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(c => c != null);
 
     static void ShowTexts(GameObject g)
     {
