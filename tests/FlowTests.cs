@@ -47,8 +47,7 @@ public class FlowTests
         Play.Click("TutorialPanel");
         Host.RunFrames(2);
         Assert.StartsWith("We're gonna need", Panel());
-        Play.Click("carShopButton");
-        Host.RunSeconds(0.5f);
+        Play.OpenGarage();
         Assert.StartsWith("Here you can", Panel());
         Play.Click("TutorialPanel");
         Host.RunFrames(2);
@@ -94,8 +93,7 @@ public class FlowTests
         Assert.Equal("Main_Scene", Host.SceneName);
         Host.RunFrames(2);
         Assert.Equal("Its time to get you a new Ride!", Play.Find("GiftCarPanel").GetComponent<GiftCarScript>().tutorialText.text);
-        Play.Click("carShopButton");
-        Host.RunSeconds(0.5f);
+        Play.OpenGarage();
         Assert.Equal("Let me show you what I have in store for you!", Play.Find("GiftCarPanel").GetComponent<GiftCarScript>().tutorialText.text);
         int gems = Play.Game.currencyController.gems;
         Play.Click("nextBtn");
@@ -119,8 +117,7 @@ public class FlowTests
             ObscuredPrefs.SetBool("CarGift", true);
         });
         Play.ToMenu();
-        Play.Click("carShopButton");
-        Host.RunSeconds(0.5f);
+        Play.OpenGarage();
         Play.Click("nextBtn");
         Host.RunSeconds(0.5f);
         Assert.Equal(13, Play.Game.currencyController.gems);

@@ -153,12 +153,6 @@ public class MenuTests
         Assert.Equal("Main_Scene", Host.SceneName);
     }
 
-    static void OpenGarage()
-    {
-        Play.Click("carShopButton");
-        Host.RunSeconds(0.5f);
-    }
-
     [Fact]
     public void J6_garage_upgrades_buys_the_next_car_and_selects_it()
     {
@@ -168,7 +162,7 @@ public class MenuTests
             ObscuredPrefs.SetInt(BBConstants.CURRENT_CURRENCY_GEMS, 50);
         });
         Play.ToMenu();
-        OpenGarage();
+        Play.OpenGarage();
         Assert.Equal("Nebula", Play.Text("carNameText"));
         Assert.Equal("1/15", Play.Text("weaponLevelText"));
         Assert.Equal("120", Play.Text("weaponCostText"));
@@ -211,7 +205,7 @@ public class MenuTests
         Play.FinishedTutorial();
         Play.ToMenu();
         Assert.False(Play.Find("carShopButton").GetComponent<NotificationIcon>().notificationIcon.activeSelf);
-        OpenGarage();
+        Play.OpenGarage();
         Play.Click("nextBtn");
         Play.Click("nextBtn");
         Host.RunSeconds(0.5f);
@@ -241,7 +235,7 @@ public class MenuTests
         Play.ToMenu();
         var icon = Play.Find("playerCarIcon").GetComponent<PlayerCarIconScript>();
         Assert.Equal("LeftWeapon_1(Clone)", icon.leftWeapon.name);
-        OpenGarage();
+        Play.OpenGarage();
         Play.Click("nextBtn");
         Host.RunSeconds(0.5f);
         Play.Click("garageBackButton");
@@ -249,7 +243,7 @@ public class MenuTests
         Assert.Equal("Player_Car_1", icon.car.GetComponent<Image>().sprite.name);
         Assert.True(icon.leftWeapon == null && icon.rightWeapon == null);
 
-        OpenGarage();
+        Play.OpenGarage();
         Play.Click("weaponUpgradeButton");
         Play.Click("nextBtn");
         Host.RunSeconds(0.5f);
@@ -264,7 +258,7 @@ public class MenuTests
     {
         Play.FinishedTutorial();
         Play.ToMenu();
-        OpenGarage();
+        Play.OpenGarage();
         Play.Click("weaponUpgradeButton");
         Host.RunSeconds(0.5f);
         Assert.Equal(0, Play.Game.playerGarageData.unlockedWeaponLevels[0]);

@@ -42,6 +42,13 @@ static class Play
 
     public static void Click(string name) => Assert.True(Host.Click(Find(name)), "no active button " + name);
 
+    /// <summary>Opens the garage from the menu and lets its panels slide in.</summary>
+    public static void OpenGarage()
+    {
+        Click("carShopButton");
+        Host.RunSeconds(0.5f);
+    }
+
     public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
 
     public static GameManager Game => GameManager.instance;
