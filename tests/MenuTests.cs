@@ -196,6 +196,12 @@ public class MenuTests
         Assert.Equal(1, ObscuredPrefs.GetInt(BBConstants.PLAYER_CURRENT_EQUIPPED_CAR));
         Assert.Equal(2, ObscuredPrefs.GetInt(BBConstants.PLAYER_OWNED_CARS));
         Assert.Equal("Player_Car_1", Play.Find("playerCarIcon").GetComponent<PlayerCarIconScript>().car.GetComponent<Image>().sprite.name);
+
+        // The last main weapon upgrade costs this car more than the one before it.
+        Play.Game.playerGarageData.unlockedWeaponLevels[1] = 13;
+        Play.OpenGarage();
+        Assert.Equal("14/15", Play.Text("weaponLevelText"));
+        Assert.Equal("70290", Play.Text("weaponCostText"));
         Play.NoErrors();
     }
 
