@@ -234,12 +234,13 @@ public class Done_GameController : MonoBehaviour
             }
         }
 
-        // A tap on the death panel declines the continue. gameOver then makes the SpawnWaves loop,
-        // or the Update fallback below, end the run.
+        // A tap on the death panel, off its continue button, declines the continue. gameOver then
+        // makes the SpawnWaves loop, or the Update fallback below, end the run.
         if (playerDead)
         {
             if (References.Instance.genericInput.touchCount > 0
-               && References.Instance.genericInput.touches[0].phase == TouchPhase.Began)
+               && References.Instance.genericInput.touches[0].phase == TouchPhase.Began
+               && !RectTransformUtility.RectangleContainsScreenPoint(playerDeadPanel.GetComponent<PlayerDeadView>().continueButton.GetComponent<RectTransform>(), References.Instance.genericInput.touches[0].position))
             {
                 playerDead = false;
                 playerDeadPanel.SetActive(false);

@@ -7,6 +7,7 @@ public class MyInput
 {
     public TouchPhase phase;
     public Vector2 deltaPosition;
+    public Vector2 position;
 }
 
 /// <summary>
@@ -27,7 +28,7 @@ public class GenericInput : MonoBehaviour
             touches = new MyInput[realTouches.Length];
             for (int i = 0; i < realTouches.Length; i++)
             {
-                touches[i] = new MyInput { phase = realTouches[i].phase, deltaPosition = realTouches[i].deltaPosition };
+                touches[i] = new MyInput { phase = realTouches[i].phase, deltaPosition = realTouches[i].deltaPosition, position = realTouches[i].position };
             }
             touchCount = realTouches.Length;
             return;
@@ -43,15 +44,15 @@ public class GenericInput : MonoBehaviour
         touchCount = 1;
         if (Input.GetMouseButtonDown(0))
         {
-            touches = new MyInput[] { new MyInput { phase = TouchPhase.Began, deltaPosition = Vector2.zero } };
+            touches = new MyInput[] { new MyInput { phase = TouchPhase.Began, deltaPosition = Vector2.zero, position = Input.mousePosition } };
         }
         else if (Input.GetMouseButton(0))
         {
-            touches = new MyInput[] { new MyInput { phase = delta == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved, deltaPosition = delta } };
+            touches = new MyInput[] { new MyInput { phase = delta == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved, deltaPosition = delta, position = Input.mousePosition } };
         }
         else if (Input.GetMouseButtonUp(0))
         {
-            touches = new MyInput[] { new MyInput { phase = TouchPhase.Ended, deltaPosition = delta } };
+            touches = new MyInput[] { new MyInput { phase = TouchPhase.Ended, deltaPosition = delta, position = Input.mousePosition } };
         }
         else
         {

@@ -346,6 +346,10 @@ public class RaceTests
             Host.RunSeconds(2);
             Assert.Equal("4", Dead.timeRemainingText.text);
             Assert.Equal(score, GC.score);
+            // A tenth of a second's tap on the button, in the middle of the screen: the click comes as the finger lifts.
+            Host.TouchDown(new Vector2(540, 960));
+            Host.RunFrames(6);
+            Host.TouchUp();
             Assert.True(Host.Click(Dead.continueButton.gameObject));
             Assert.False(GC.playerDeadPanel.activeSelf);
             Assert.Equal(1, Time.timeScale);

@@ -221,6 +221,19 @@ namespace UnityEngine
         public Rect rect => new Rect(-size.x / 2, -size.y / 2, size.x, size.y);
     }
 
+    /// <summary>Every canvas is a screen overlay: its root's centre is the screen's centre, one unit a pixel.</summary>
+    public static class RectTransformUtility
+    {
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
+        {
+            Transform root = rect;
+            while (root.parent != null) root = root.parent;
+            Vector3 offset = rect.position - root.position - new Vector3(screenPoint.x - Screen.width / 2f, screenPoint.y - Screen.height / 2f, 0);
+            Vector3 half = Vector3.Scale(rect.lossyScale, rect.sizeDelta) / 2;
+            return Mathf.Abs(offset.x) <= half.x && Mathf.Abs(offset.y) <= half.y;
+        }
+    }
+
     public class Coroutine
     {
         internal MonoBehaviour owner;
