@@ -69,12 +69,13 @@ public class CarUpgradesPanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs every frame and only sets the car upgrades notification badge on the main HUD. It never
-    /// changes cash or levels.
+    /// Runs every frame and only sets the car upgrades notification badge on the main HUD, lit while
+    /// any track's next level is affordable. It never changes cash or levels.
     /// </summary>
     private void Update()
     {
         int playerCash = GameManager.instance.currencyController.cash;
+        bool showNotification = false;
 
         // Checking level + 1 against Count before indexing keeps the list read in range. A maxed
         // track is never indexed.
@@ -83,45 +84,42 @@ public class CarUpgradesPanel : MonoBehaviour {
             PowerupModel al = GameManager.instance.powerUpNitrousList[GameManager.instance.playerGarageData.powerUpNitrousLevel + 1] as PowerupModel;
             if(playerCash >= al.cost)
             {
-                GameManager.instance.mainHudRef.GetComponent<MainHudView>().carUpgradesButton.GetComponent<NotificationIcon>().notificationIcon.SetActive(true);
+                showNotification = true;
             }
         }
-        else if(GameManager.instance.playerGarageData.powerUpMagneticFieldLevel+1 < GameManager.instance.powerUpMagneticFieldList.Count)
+        if(GameManager.instance.playerGarageData.powerUpMagneticFieldLevel+1 < GameManager.instance.powerUpMagneticFieldList.Count)
         {
             PowerupModel al = GameManager.instance.powerUpMagneticFieldList[GameManager.instance.playerGarageData.powerUpMagneticFieldLevel + 1] as PowerupModel;
             if (playerCash >= al.cost)
             {
-                GameManager.instance.mainHudRef.GetComponent<MainHudView>().carUpgradesButton.GetComponent<NotificationIcon>().notificationIcon.SetActive(true);
+                showNotification = true;
             }
         }
-        else if (GameManager.instance.playerGarageData.powerUpHealLevel+1 < GameManager.instance.powerUpHealList.Count)
+        if (GameManager.instance.playerGarageData.powerUpHealLevel+1 < GameManager.instance.powerUpHealList.Count)
         {
             PowerupModel al = GameManager.instance.powerUpHealList[GameManager.instance.playerGarageData.powerUpHealLevel + 1] as PowerupModel;
             if (playerCash >= al.cost)
             {
-                GameManager.instance.mainHudRef.GetComponent<MainHudView>().carUpgradesButton.GetComponent<NotificationIcon>().notificationIcon.SetActive(true);
+                showNotification = true;
             }
         }
-        else if (GameManager.instance.playerGarageData.powerUpDamageLevel+1 < GameManager.instance.powerUpDamageList.Count)
+        if (GameManager.instance.playerGarageData.powerUpDamageLevel+1 < GameManager.instance.powerUpDamageList.Count)
         {
             PowerupModel al = GameManager.instance.powerUpDamageList[GameManager.instance.playerGarageData.powerUpDamageLevel + 1] as PowerupModel;
             if (playerCash >= al.cost)
             {
-                GameManager.instance.mainHudRef.GetComponent<MainHudView>().carUpgradesButton.GetComponent<NotificationIcon>().notificationIcon.SetActive(true);
+                showNotification = true;
             }
         }
-        else if (GameManager.instance.playerGarageData.powerUpRepLevel+1 < GameManager.instance.powerUpRepList.Count)
+        if (GameManager.instance.playerGarageData.powerUpRepLevel+1 < GameManager.instance.powerUpRepList.Count)
         {
             PowerupModel al = GameManager.instance.powerUpRepList[GameManager.instance.playerGarageData.powerUpRepLevel + 1] as PowerupModel;
             if (playerCash >= al.cost)
             {
-                GameManager.instance.mainHudRef.GetComponent<MainHudView>().carUpgradesButton.GetComponent<NotificationIcon>().notificationIcon.SetActive(true);
+                showNotification = true;
             }
         }
-        else
-        {
-            GameManager.instance.mainHudRef.GetComponent<MainHudView>().carUpgradesButton.GetComponent<NotificationIcon>().notificationIcon.SetActive(false);
-        }
+        GameManager.instance.mainHudRef.GetComponent<MainHudView>().carUpgradesButton.GetComponent<NotificationIcon>().notificationIcon.SetActive(showNotification);
     }
 
     /// <summary>
