@@ -32,7 +32,7 @@ public class Done_WeaponController : MonoBehaviour
 
 	void Update ()
 	{
-		initialDelay = Mathf.Min(0, initialDelay - Time.deltaTime);
+		initialDelay = Mathf.Max(0, initialDelay - Time.deltaTime);
 
 		// Turrets fire only once close enough, except bosses, which fire from anywhere.
 		if (transform.position.z < 12 || gameObject.tag == "EnemyBoss")
