@@ -94,8 +94,7 @@ public static class DataProvider
 
     /// <summary>
     /// These mirror the main weapon list, using the same Bolt cycle and the same 1 to 3 grouping,
-    /// but with 5 in place of 10 as the third argument. Each name string carries its own number, so
-    /// an entry's position in the list and the digit in its name do not have to agree.
+    /// but with 5 in place of 10 as the third argument. Entry n is named Player_Secondary_Weapon_n.
     /// </summary>
     public static ArrayList GetHeroSecondaryWeaponsList()
     {
@@ -113,8 +112,8 @@ public static class DataProvider
             new WeaponModel("Player_Secondary_Weapon_10", "Bolt_0", 5, 3, new int[]{4070,13230,26360,42990,62820,85650,85650,85650,85650,85650,85650,85650,85650,85650,85650}),
             new WeaponModel("Player_Secondary_Weapon_11", "Bolt_1", 5, 3, new int[]{6080,19740,39330,64130,93720,127770,127770,127770,127770,127770,127770,127770,127770,127770,127770}),
             new WeaponModel("Player_Secondary_Weapon_12", "Bolt_2", 5, 3, new int[]{9060,29450,58670,95680,139810,190620,190620,190620,190620,190620,190620,190620,190620,190620,190620}),
-            new WeaponModel("Player_Secondary_Weapon_14", "Bolt_4", 5, 3, new int[]{13520, 43930, 87520, 142730, 208580, 284370, 284370, 284370, 284370, 284370, 284370, 284370, 284370, 284370, 284370}),
             new WeaponModel("Player_Secondary_Weapon_13", "Bolt_3", 5, 3, new int[]{13520, 43930, 87520, 142730, 208580, 284370, 284370, 284370, 284370, 284370, 284370, 284370, 284370, 284370, 284370}),
+            new WeaponModel("Player_Secondary_Weapon_14", "Bolt_4", 5, 3, new int[]{13520, 43930, 87520, 142730, 208580, 284370, 284370, 284370, 284370, 284370, 284370, 284370, 284370, 284370, 284370}),
         };
     }
 
