@@ -19,7 +19,7 @@ public class PlayerGarageData
 
     public PlayerGarageData()
     {
-        currentSelectedCar = GameManager.instance.stateController.payerCurrentEquippedCar;
+        currentSelectedCar = GameManager.instance.stateController.playerCurrentEquippedCar;
         unlockedCars = GameManager.instance.stateController.playerOwnedCars;
         
         // The owned levels are stored as colon-separated integers, for example "2:0:1" becomes {2,

@@ -10,17 +10,17 @@ public class SceneTransition : MonoBehaviour
     /// <summary>
     /// Starts fully opaque and fades out, so each scene opens from black.
     /// </summary>
-    float aplha = 1.0f;
+    float alpha = 1.0f;
     int fadeDir = -1;
 
     void OnGUI()
     {
         // Alpha changes by fadeSpeed per second in the fadeDir direction and is held within 0 to
         // 1; at 0.8 a full fade takes 1.25 s.
-        aplha += fadeDir * fadeSpeed * Time.deltaTime;
-        aplha = Mathf.Clamp01(aplha);
+        alpha += fadeDir * fadeSpeed * Time.deltaTime;
+        alpha = Mathf.Clamp01(alpha);
 
-        GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, aplha);
+        GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);
         GUI.depth = drawDepth;
         GUI.DrawTexture(new Rect(0,0, Screen.width, Screen.height), fadeOutTexture);
     }

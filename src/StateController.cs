@@ -9,7 +9,7 @@ public class StateController {
 	public int currentCurrencyCash;
 	public int currentCurrencyGems;
 	public int playerOwnedCars;
-	public int payerCurrentEquippedCar;
+	public int playerCurrentEquippedCar;
 	public string playerOwnedWeapons;
 	public string playerOwnedArmors;
 	public string playerOwnedSecondaryWeapons;
@@ -28,7 +28,7 @@ public class StateController {
 		currentCurrencyCash = ObscuredPrefs.GetInt(BBConstants.CURRENT_CURRENCY_CASH, 0);
 		currentCurrencyGems = ObscuredPrefs.GetInt(BBConstants.CURRENT_CURRENCY_GEMS, 0);
 		playerOwnedCars = ObscuredPrefs.GetInt(BBConstants.PLAYER_OWNED_CARS, 1);
-		payerCurrentEquippedCar = ObscuredPrefs.GetInt(BBConstants.PLAYER_CURRENT_EQUIPPED_CAR, 0);
+		playerCurrentEquippedCar = ObscuredPrefs.GetInt(BBConstants.PLAYER_CURRENT_EQUIPPED_CAR, 0);
 
 		// One entry per car (15), joined with ':'.
 		playerOwnedWeapons = ObscuredPrefs.GetString(BBConstants.PLAYER_OWNED_WEAPONS, RepeatForCars("0"));
@@ -116,7 +116,7 @@ public class StateController {
 		currentCurrencyCash = currency.cash;
 		currentCurrencyGems = currency.gems;
 		playerOwnedCars = garage.unlockedCars;
-		payerCurrentEquippedCar = garage.currentSelectedCar;
+		playerCurrentEquippedCar = garage.currentSelectedCar;
 		playerOwnedWeapons = string.Join(":", garage.unlockedWeaponLevels);
 		playerOwnedArmors = string.Join(":", garage.unlockedArmorLevels);
 		playerOwnedSecondaryWeapons = string.Join(":", garage.unlockedSecondaryWeaponLevels);
@@ -132,7 +132,7 @@ public class StateController {
 		ObscuredPrefs.SetInt(BBConstants.CURRENT_CURRENCY_CASH, currentCurrencyCash);
 		ObscuredPrefs.SetInt(BBConstants.CURRENT_CURRENCY_GEMS, currentCurrencyGems);
 		ObscuredPrefs.SetInt(BBConstants.PLAYER_OWNED_CARS, playerOwnedCars);
-		ObscuredPrefs.SetInt(BBConstants.PLAYER_CURRENT_EQUIPPED_CAR, payerCurrentEquippedCar);
+		ObscuredPrefs.SetInt(BBConstants.PLAYER_CURRENT_EQUIPPED_CAR, playerCurrentEquippedCar);
 		ObscuredPrefs.SetString(BBConstants.PLAYER_OWNED_WEAPONS, playerOwnedWeapons);
 		ObscuredPrefs.SetString(BBConstants.PLAYER_OWNED_ARMORS, playerOwnedArmors);
 		ObscuredPrefs.SetString(BBConstants.PLAYER_OWNED_SECONDARY_WEAPONS, playerOwnedSecondaryWeapons);
