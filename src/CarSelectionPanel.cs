@@ -267,10 +267,10 @@ public class CarSelectionPanel: MonoBehaviour{
 		// check in the else branch runs only when the secondary weapon is at its top level.
 		if (secondaryWeaponLevel == -1 || secondaryWeaponLevel < GameManager.instance.heroSecondaryWeaponsList.Count-1) {
 			if(secondaryWeaponLevel == -1){
-				CarModel nextCar = heroCarsList[GameManager.instance.playerGarageData.currentSelectedCar] as CarModel;
+				CarModel selectedCar = heroCarsList[GameManager.instance.playerGarageData.currentSelectedCar] as CarModel;
 				// Unlocking the secondary weapon is priced in gems, unlike its later upgrades,
 				// which are priced in cash.
-				if(nextCar.secWeaponUnlockCost <= GameManager.instance.currencyController.gems){
+				if(selectedCar.secWeaponUnlockCost <= GameManager.instance.currencyController.gems){
 					showNotification = true;
 				}
 			}else{
@@ -280,9 +280,9 @@ public class CarSelectionPanel: MonoBehaviour{
 				}
 			}
 		}else if(GameManager.instance.playerGarageData.unlockedCars < GameManager.instance.heroCarsList.Count){
-			CarModel nextCar1 = GameManager.instance.heroCarsList[GameManager.instance.playerGarageData.unlockedCars] as CarModel;
+			CarModel nextCar = GameManager.instance.heroCarsList[GameManager.instance.playerGarageData.unlockedCars] as CarModel;
 			// Cars are bought with gems even though the price field is cashDrop.
-			if(nextCar1.cashDrop <= GameManager.instance.currencyController.gems){
+			if(nextCar.cashDrop <= GameManager.instance.currencyController.gems){
 				showNotification = true;
 			}
 		}
@@ -425,16 +425,16 @@ public class CarSelectionPanel: MonoBehaviour{
 		// A first purchase unlocks the secondary weapon with gems and moves it from -1 to level 0.
 		// Later purchases upgrade it with cash.
 		if(prevSecondaryWeaponLevel == -1){
-			CarModel nextcarModel = GameManager.instance.heroCarsList[centerContender] as CarModel;
-			int nextCarCost = nextcarModel.secWeaponUnlockCost;
-			if(nextCarCost > GameManager.instance.currencyController.gems){
+			CarModel carModel = GameManager.instance.heroCarsList[centerContender] as CarModel;
+			int unlockCost = carModel.secWeaponUnlockCost;
+			if(unlockCost > GameManager.instance.currencyController.gems){
 				GameObject panel = Instantiate(Resources.Load("UI/GetMoreCurrencyPopUp", typeof(GameObject)) as GameObject, GameManager.instance.mainHudRef.GetComponent<RectTransform>());
 				GameManager.instance.mainHudRef.GetComponent<MainHudView>().popupPanel = panel;
 				GameManager.instance.mainHudRef.GetComponent<MainHudView>().popupPanel.GetComponent<OutOfCashScript>().prevPanel = gameObject;
 				Debug.Log("Need More Cash");
 				return;
 			}
-			GameManager.instance.currencyController.gems -= nextCarCost;
+			GameManager.instance.currencyController.gems -= unlockCost;
 			GameManager.instance.playerGarageData.unlockedSecondaryWeaponLevels[centerContender] += 1;
 			GameManager.instance.stateController.saveState();
 			AddWeaponsToCar((images[centerContender] as Image).gameObject,centerContender,true);

@@ -81,40 +81,40 @@ public class CarUpgradesPanel : MonoBehaviour {
         // track is never indexed.
         if(GameManager.instance.playerGarageData.powerUpNitrousLevel+1 < GameManager.instance.powerUpNitrousList.Count)
         {
-            PowerupModel al = GameManager.instance.powerUpNitrousList[GameManager.instance.playerGarageData.powerUpNitrousLevel + 1] as PowerupModel;
-            if(playerCash >= al.cost)
+            PowerupModel targetUpgrade = GameManager.instance.powerUpNitrousList[GameManager.instance.playerGarageData.powerUpNitrousLevel + 1] as PowerupModel;
+            if(playerCash >= targetUpgrade.cost)
             {
                 showNotification = true;
             }
         }
         if(GameManager.instance.playerGarageData.powerUpMagneticFieldLevel+1 < GameManager.instance.powerUpMagneticFieldList.Count)
         {
-            PowerupModel al = GameManager.instance.powerUpMagneticFieldList[GameManager.instance.playerGarageData.powerUpMagneticFieldLevel + 1] as PowerupModel;
-            if (playerCash >= al.cost)
+            PowerupModel targetUpgrade = GameManager.instance.powerUpMagneticFieldList[GameManager.instance.playerGarageData.powerUpMagneticFieldLevel + 1] as PowerupModel;
+            if (playerCash >= targetUpgrade.cost)
             {
                 showNotification = true;
             }
         }
         if (GameManager.instance.playerGarageData.powerUpHealLevel+1 < GameManager.instance.powerUpHealList.Count)
         {
-            PowerupModel al = GameManager.instance.powerUpHealList[GameManager.instance.playerGarageData.powerUpHealLevel + 1] as PowerupModel;
-            if (playerCash >= al.cost)
+            PowerupModel targetUpgrade = GameManager.instance.powerUpHealList[GameManager.instance.playerGarageData.powerUpHealLevel + 1] as PowerupModel;
+            if (playerCash >= targetUpgrade.cost)
             {
                 showNotification = true;
             }
         }
         if (GameManager.instance.playerGarageData.powerUpDamageLevel+1 < GameManager.instance.powerUpDamageList.Count)
         {
-            PowerupModel al = GameManager.instance.powerUpDamageList[GameManager.instance.playerGarageData.powerUpDamageLevel + 1] as PowerupModel;
-            if (playerCash >= al.cost)
+            PowerupModel targetUpgrade = GameManager.instance.powerUpDamageList[GameManager.instance.playerGarageData.powerUpDamageLevel + 1] as PowerupModel;
+            if (playerCash >= targetUpgrade.cost)
             {
                 showNotification = true;
             }
         }
         if (GameManager.instance.playerGarageData.powerUpRepLevel+1 < GameManager.instance.powerUpRepList.Count)
         {
-            PowerupModel al = GameManager.instance.powerUpRepList[GameManager.instance.playerGarageData.powerUpRepLevel + 1] as PowerupModel;
-            if (playerCash >= al.cost)
+            PowerupModel targetUpgrade = GameManager.instance.powerUpRepList[GameManager.instance.playerGarageData.powerUpRepLevel + 1] as PowerupModel;
+            if (playerCash >= targetUpgrade.cost)
             {
                 showNotification = true;
             }
