@@ -306,7 +306,7 @@ public class CarUpgradesPanel : MonoBehaviour {
     /// </summary>
     public void UpdateNitrousUI()
     {
-        nitrousLevelText.text = ((GameManager.instance.playerGarageData.powerUpNitrousLevel + 1) + "/" + GameManager.instance.powerUpNitrousList.Count).ToString();
+        nitrousLevelText.text = (GameManager.instance.playerGarageData.powerUpNitrousLevel + 1) + "/" + GameManager.instance.powerUpNitrousList.Count;
 
         // The float casts are required. Integer division would give 0 until the track is maxed and
         // then jump straight to 1.
@@ -335,7 +335,7 @@ public class CarUpgradesPanel : MonoBehaviour {
     /// </summary>
     public void UpdateMagnetUI()
     {
-        magnetLevelText.text = ((GameManager.instance.playerGarageData.powerUpMagneticFieldLevel + 1) + "/" + GameManager.instance.powerUpMagneticFieldList.Count).ToString();
+        magnetLevelText.text = (GameManager.instance.playerGarageData.powerUpMagneticFieldLevel + 1) + "/" + GameManager.instance.powerUpMagneticFieldList.Count;
 
         magnetProgressBarImage.fillAmount = (float)(GameManager.instance.playerGarageData.powerUpMagneticFieldLevel + 1) / (float)GameManager.instance.powerUpMagneticFieldList.Count;
 
@@ -357,7 +357,7 @@ public class CarUpgradesPanel : MonoBehaviour {
     /// </summary>
     public void UpdateHealUI()
     {
-        healLevelText.text = ((GameManager.instance.playerGarageData.powerUpHealLevel + 1) + "/" + GameManager.instance.powerUpHealList.Count).ToString();
+        healLevelText.text = (GameManager.instance.playerGarageData.powerUpHealLevel + 1) + "/" + GameManager.instance.powerUpHealList.Count;
 
         healProgressBarImage.fillAmount = (float)(GameManager.instance.playerGarageData.powerUpHealLevel + 1) / (float)GameManager.instance.powerUpHealList.Count;
 
@@ -379,7 +379,7 @@ public class CarUpgradesPanel : MonoBehaviour {
     /// </summary>
     public void UpdateDamageUI()
     {
-        damageLevelText.text = ((GameManager.instance.playerGarageData.powerUpDamageLevel + 1) + "/" + GameManager.instance.powerUpDamageList.Count).ToString();
+        damageLevelText.text = (GameManager.instance.playerGarageData.powerUpDamageLevel + 1) + "/" + GameManager.instance.powerUpDamageList.Count;
 
         damageProgressBarImage.fillAmount = (float)(GameManager.instance.playerGarageData.powerUpDamageLevel + 1) / (float)GameManager.instance.powerUpDamageList.Count;
 
@@ -401,7 +401,7 @@ public class CarUpgradesPanel : MonoBehaviour {
     /// </summary>
     public void UpdateRepUI()
     {
-        repLevelText.text = ((GameManager.instance.playerGarageData.powerUpRepLevel + 1) + "/" + GameManager.instance.powerUpRepList.Count).ToString();
+        repLevelText.text = (GameManager.instance.playerGarageData.powerUpRepLevel + 1) + "/" + GameManager.instance.powerUpRepList.Count;
 
         repProgressBarImage.fillAmount = (float)(GameManager.instance.playerGarageData.powerUpRepLevel + 1) / (float)GameManager.instance.powerUpRepList.Count;
 

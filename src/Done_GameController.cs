@@ -573,7 +573,7 @@ public class Done_GameController : MonoBehaviour
                                     // The same-tier enemy type is the selected car index divided
                                     // by 3, so cars 0–2 meet enemy type 0 and cars 3–5 meet type
                                     // 1.
-                                    carType = (int)Mathf.Floor((GameManager.instance.playerGarageData.currentSelectedCar / 3));
+                                    carType = GameManager.instance.playerGarageData.currentSelectedCar / 3;
                                 }
                                 else
                                 {

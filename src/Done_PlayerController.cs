@@ -71,19 +71,19 @@ public class Done_PlayerController : MonoBehaviour
 		{
 			secShotSpawnsCount = (GameManager.instance.heroSecondaryWeaponsList[currentSecondaryWeaponIndex] as WeaponModel).shotSpawnsCount;
 			// Bullet prefabs cycle through five visuals, so weapon level 7 uses Bolt_2.
-			playerSecBullet = Resources.Load(("PlayerBullets/Bolt_" + currentSecondaryWeaponIndex % 5).ToString(),typeof(GameObject)) as GameObject;
+			playerSecBullet = Resources.Load("PlayerBullets/Bolt_" + currentSecondaryWeaponIndex % 5, typeof(GameObject)) as GameObject;
 			playerSecCarDamage = (int)(currentCarBaseDamage * (GameManager.instance.heroSecondaryWeaponsList[currentSecondaryWeaponIndex] as WeaponModel).damageMultiplier);
-			secondaryWeaponLeftGameObject = (GameObject)Instantiate(Resources.Load("PlayerSecondaryWeapons/Left/Player_Secondary_Weapon_" + currentSecondaryWeaponIndex, typeof(GameObject)) as GameObject, playerSecLeftWeapon.transform.position, Quaternion.identity, transform);
-			secondaryWeaponRightGameObject = (GameObject)Instantiate(Resources.Load("PlayerSecondaryWeapons/Right/Player_Secondary_Weapon_" + currentSecondaryWeaponIndex, typeof(GameObject)) as GameObject, playerSecRightWeapon.transform.position, Quaternion.identity, transform);
+			secondaryWeaponLeftGameObject = Instantiate(Resources.Load("PlayerSecondaryWeapons/Left/Player_Secondary_Weapon_" + currentSecondaryWeaponIndex, typeof(GameObject)) as GameObject, playerSecLeftWeapon.transform.position, Quaternion.identity, transform);
+			secondaryWeaponRightGameObject = Instantiate(Resources.Load("PlayerSecondaryWeapons/Right/Player_Secondary_Weapon_" + currentSecondaryWeaponIndex, typeof(GameObject)) as GameObject, playerSecRightWeapon.transform.position, Quaternion.identity, transform);
 		}
 
 		Vector3 playerWeaponPosition;
 		playerWeaponPosition = playerWeapon.transform.position;
-		playerWeaponGameObject = (GameObject)Instantiate(Resources.Load("PlayerWeapons/Player_Weapon_" + currentWeaponIndex, typeof(GameObject)) as GameObject, playerWeaponPosition, new Quaternion(0, 0, 0, 0), playerWeapon.transform);
+		playerWeaponGameObject = Instantiate(Resources.Load("PlayerWeapons/Player_Weapon_" + currentWeaponIndex, typeof(GameObject)) as GameObject, playerWeaponPosition, new Quaternion(0, 0, 0, 0), playerWeapon.transform);
 		// Zeroing local z keeps the weapon model level with its mount whatever offset the prefab
 		// carries.
 		playerWeaponGameObject.transform.localPosition = new Vector3(playerWeaponGameObject.transform.localPosition.x, playerWeaponGameObject.transform.localPosition.y, 0.0f);
-		playerBullet = Resources.Load(("PlayerBullets/Bolt_" + currentWeaponIndex % 5).ToString(), typeof(GameObject)) as GameObject;
+		playerBullet = Resources.Load("PlayerBullets/Bolt_" + currentWeaponIndex % 5, typeof(GameObject)) as GameObject;
 	}
 
 	void Update ()
@@ -101,11 +101,11 @@ public class Done_PlayerController : MonoBehaviour
 			// The volley is centred on shotSpawn: with 3 shots and offset 0.4 the first sits at x
 			// -0.4, then 0 and +0.4.
 			Vector3 shotSpawnsPos = new Vector3(shotSpawnOffset / 2 * (totalShotSpawnsCount - 1) * -1, 0.0f, 0.0f) + shotSpawn.position;
-			GameObject shotGO = (GameObject)Instantiate(playerBullet, shotSpawnsPos, shotSpawn.rotation);
+			GameObject shotGO = Instantiate(playerBullet, shotSpawnsPos, shotSpawn.rotation);
 			shotGO.GetComponent<Done_DestroyByContact>().damage = playerCarDamage; //sets damage from current car damage value
 			for (int i = 1; i < totalShotSpawnsCount; i++)
 			{
-				shotGO = (GameObject)Instantiate(playerBullet, shotSpawnsPos + new Vector3(shotSpawnOffset * i, 0.0f, 0.0f), shotSpawn.rotation);
+				shotGO = Instantiate(playerBullet, shotSpawnsPos + new Vector3(shotSpawnOffset * i, 0.0f, 0.0f), shotSpawn.rotation);
 				shotGO.GetComponent<Done_DestroyByContact>().damage = playerCarDamage; //sets damage from current car damage value
 			}
 
@@ -113,25 +113,25 @@ public class Done_PlayerController : MonoBehaviour
 			{
 				//left sec weapon
 				shotSpawnsPos = new Vector3(shotSpawnOffset / 2 * (secShotSpawnsCount - 1) * -1, 0.0f, 0.0f) + playerSecLeftWeapon.transform.position;
-				shotGO = (GameObject)Instantiate(playerSecBullet, shotSpawnsPos, playerSecLeftWeapon.transform.rotation);
+				shotGO = Instantiate(playerSecBullet, shotSpawnsPos, playerSecLeftWeapon.transform.rotation);
 				shotGO.GetComponent<Done_DestroyByContact>().damage = playerSecCarDamage; //sets damage from current car damage value
 				for (int i = 1; i < secShotSpawnsCount; i++)
 				{
 					// Left side shots step right and forward by half the offset each, fanning
 					// diagonally away from the first shot.
-					shotGO = (GameObject)Instantiate(playerSecBullet, shotSpawnsPos + new Vector3(shotSpawnOffset * 0.5f * i, 0.0f, shotSpawnOffset * 0.5f * i), playerSecLeftWeapon.transform.rotation);
+					shotGO = Instantiate(playerSecBullet, shotSpawnsPos + new Vector3(shotSpawnOffset * 0.5f * i, 0.0f, shotSpawnOffset * 0.5f * i), playerSecLeftWeapon.transform.rotation);
 					shotGO.GetComponent<Done_DestroyByContact>().damage = playerSecCarDamage; //sets damage from current car damage value
 				}
 
 				//right sec weapon
 				shotSpawnsPos = new Vector3(shotSpawnOffset / 2 * (secShotSpawnsCount - 1), 0.0f, 0.0f) + playerSecRightWeapon.transform.position;
-				shotGO = (GameObject)Instantiate(playerSecBullet, shotSpawnsPos, playerSecRightWeapon.transform.rotation);
+				shotGO = Instantiate(playerSecBullet, shotSpawnsPos, playerSecRightWeapon.transform.rotation);
 				shotGO.GetComponent<Done_DestroyByContact>().damage = playerSecCarDamage; //sets damage from current car damage value
 				for (int i = 1; i < secShotSpawnsCount; i++)
 				{
 					// Mirror of the left side: subtracting a vector with negative z steps left and
 					// forward, so both sides fan symmetrically.
-					shotGO = (GameObject)Instantiate(playerSecBullet, shotSpawnsPos - new Vector3(shotSpawnOffset * 0.5f * i, 0.0f, shotSpawnOffset * -0.5f * i), playerSecRightWeapon.transform.rotation);
+					shotGO = Instantiate(playerSecBullet, shotSpawnsPos - new Vector3(shotSpawnOffset * 0.5f * i, 0.0f, shotSpawnOffset * -0.5f * i), playerSecRightWeapon.transform.rotation);
 					shotGO.GetComponent<Done_DestroyByContact>().damage = playerSecCarDamage; //sets damage from current car damage value
 				}
 			}

@@ -79,7 +79,7 @@ public class Done_WeaponController : MonoBehaviour
 		if (transform.position.z > 5 && References.Instance.Hero != null)
 		{
 			weaponFlash.GetComponent<ParticleSystem>().Play();
-			GameObject shotGO = (GameObject)Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
+			GameObject shotGO = Instantiate(shot, shotSpawn.position, shotSpawn.rotation);
 			shotGO.GetComponent<Aimed_Bolt>().speed = 15;
 			shotGO.GetComponent<Done_DestroyByContact>().damage = shotDamage; // the car's damage, set by the controller
 			GenericHelper.PlayClipGlobalVolume(bulletSFX, 1.0f);

@@ -25,7 +25,7 @@ public class ObjectPooler : MonoBehaviour
         pooledObjects = new List<GameObject>();
         for (var i = 0; i < amountToPool; i++)
         {
-            var obj = (GameObject) Instantiate(objectToPool);
+            var obj = Instantiate(objectToPool);
             obj.SetActive(false);
             pooledObjects.Add(obj);
         }
@@ -47,7 +47,7 @@ public class ObjectPooler : MonoBehaviour
         // returns null, which callers must handle.
         if (shouldExpand)
         {
-            var obj = (GameObject) Instantiate(objectToPool);
+            var obj = Instantiate(objectToPool);
             obj.SetActive(false);
             pooledObjects.Add(obj);
             return obj;
