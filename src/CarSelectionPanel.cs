@@ -76,7 +76,6 @@ public class CarSelectionPanel: MonoBehaviour{
 			newImage.sprite = Resources.Load("HeroCarsUI/Shadow", typeof(Sprite)) as Sprite;
 			newImage.preserveAspect = true;
 			newImage.transform.SetParent(scrollPanel.transform, false);
-			float panelWidth = scrollPanel.GetComponent<RectTransform> ().rect.width;
 			// Icons are laid out at multiples of their own width. Start derives the scroll spacing
 			// from this.
 			Vector2 newPos = new Vector2 (newImage.GetComponent<RectTransform> ().rect.width * i, 0);
@@ -98,8 +97,7 @@ public class CarSelectionPanel: MonoBehaviour{
 	{
 		topPanel.anchoredPosition = new Vector2(0,topPanel.GetComponent<RectTransform>().rect.height);
 		bottomPanel.anchoredPosition = new Vector2(0,-bottomPanel.GetComponent<RectTransform>().rect.height);
-		int count = images.Count;
-		distances = new float[count];
+		distances = new float[images.Count];
 		// Spacing is the x gap between the first two icons, as laid out in Awake. With icons 400
 		// wide, icon 2 sits at x = 800 and the gap is 400. This needs at least two cars, or
 		// images[1] is out of range.

@@ -137,11 +137,10 @@ public class Done_GameController : MonoBehaviour
         StartCoroutine(SpawnMiscellaneous());
 
         /***Player Spawn***/
-        GameObject hero;
         // The prefab is found by the selected car index, so each index needs a matching
         // "PlayerCars/PlayerCar_<n>" resource. The Quaternion(0,0,0,0) is not a valid rotation,
         // which is why the next line sets the rotation explicitly.
-        hero = Instantiate(Resources.Load("PlayerCars/PlayerCar_" + GameManager.instance.playerGarageData.currentSelectedCar, typeof(GameObject)) as GameObject, new Vector3(playerCarPosition.transform.position.x, 0, playerCarPosition.transform.position.z), new Quaternion(0, 0, 0, 0));
+        GameObject hero = Instantiate(Resources.Load("PlayerCars/PlayerCar_" + GameManager.instance.playerGarageData.currentSelectedCar, typeof(GameObject)) as GameObject, new Vector3(playerCarPosition.transform.position.x, 0, playerCarPosition.transform.position.z), new Quaternion(0, 0, 0, 0));
         hero.transform.localEulerAngles = new Vector3(90, 0, 0);
         References.Instance.Hero = hero;//singleton reference
 
@@ -353,15 +352,14 @@ public class Done_GameController : MonoBehaviour
         // at 0.01 per frame takes 20 frames.
         if (currentGameSpeed != gameSpeed)
         {
-            float delta = gameSpeedDelta;
             if (currentGameSpeed > gameSpeed)
             {
-                currentGameSpeed = Mathf.Max(currentGameSpeed - delta, gameSpeed);
+                currentGameSpeed = Mathf.Max(currentGameSpeed - gameSpeedDelta, gameSpeed);
 
             }
             else
             {
-                currentGameSpeed = Mathf.Min(currentGameSpeed + delta, gameSpeed);
+                currentGameSpeed = Mathf.Min(currentGameSpeed + gameSpeedDelta, gameSpeed);
             }
 
         }
@@ -479,8 +477,7 @@ public class Done_GameController : MonoBehaviour
                 if (score >= enemyBossCar.requiredRep && !bossSpawn)
                 {
                     bossSpawn = true;
-                    GameObject bossEnemy;
-                    bossEnemy = Instantiate(Resources.Load("EnemyCars/BossCars/BossCar_" + Mathf.Min(currentGameLevel - 1, GameManager.instance.enemyBossCarsList.Count - 1), typeof(GameObject)) as GameObject, new Vector3(carColliders[2].transform.position.x, 1, 20), Quaternion.identity);
+                    GameObject bossEnemy = Instantiate(Resources.Load("EnemyCars/BossCars/BossCar_" + Mathf.Min(currentGameLevel - 1, GameManager.instance.enemyBossCarsList.Count - 1), typeof(GameObject)) as GameObject, new Vector3(carColliders[2].transform.position.x, 1, 20), Quaternion.identity);
                     //HEALTH
                     int weaponsLevel = GameManager.instance.playerGarageData.unlockedWeaponLevels[GameManager.instance.playerGarageData.currentSelectedCar];
                     int shotSpawnsCount = (GameManager.instance.heroWeaponsList[weaponsLevel] as WeaponModel).shotSpawnsCount;
@@ -804,8 +801,7 @@ public class Done_GameController : MonoBehaviour
     {
         //Instatiate player
         continueGems += (continueGems+1);
-        GameObject hero;
-        hero = Instantiate(Resources.Load("PlayerCars/PlayerCar_" + GameManager.instance.playerGarageData.currentSelectedCar, typeof(GameObject)) as GameObject, new Vector3(playerCarPosition.transform.position.x, 0, playerCarPosition.transform.position.z), new Quaternion(0, 0, 0, 0));
+        GameObject hero = Instantiate(Resources.Load("PlayerCars/PlayerCar_" + GameManager.instance.playerGarageData.currentSelectedCar, typeof(GameObject)) as GameObject, new Vector3(playerCarPosition.transform.position.x, 0, playerCarPosition.transform.position.z), new Quaternion(0, 0, 0, 0));
         hero.transform.localEulerAngles = new Vector3(90, 0, 0);
         References.Instance.Hero = hero;
 

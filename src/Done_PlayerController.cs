@@ -77,9 +77,7 @@ public class Done_PlayerController : MonoBehaviour
 			secondaryWeaponRightGameObject = Instantiate(Resources.Load("PlayerSecondaryWeapons/Right/Player_Secondary_Weapon_" + currentSecondaryWeaponIndex, typeof(GameObject)) as GameObject, playerSecRightWeapon.transform.position, Quaternion.identity, transform);
 		}
 
-		Vector3 playerWeaponPosition;
-		playerWeaponPosition = playerWeapon.transform.position;
-		playerWeaponGameObject = Instantiate(Resources.Load("PlayerWeapons/Player_Weapon_" + currentWeaponIndex, typeof(GameObject)) as GameObject, playerWeaponPosition, new Quaternion(0, 0, 0, 0), playerWeapon.transform);
+		playerWeaponGameObject = Instantiate(Resources.Load("PlayerWeapons/Player_Weapon_" + currentWeaponIndex, typeof(GameObject)) as GameObject, playerWeapon.transform.position, new Quaternion(0, 0, 0, 0), playerWeapon.transform);
 		// Zeroing local z keeps the weapon model level with its mount whatever offset the prefab
 		// carries.
 		playerWeaponGameObject.transform.localPosition = new Vector3(playerWeaponGameObject.transform.localPosition.x, playerWeaponGameObject.transform.localPosition.y, 0.0f);

@@ -87,7 +87,7 @@ public class MainHudView : MonoBehaviour {
         // The rating popup shows only once per request: AskForRating is cleared and RatingShown is
         // set, and both are saved right away.
         if(ObscuredPrefs.GetBool("AskForRating",false)) {
-            GameObject panel = Instantiate(Resources.Load("UI/RateMyAppPopUp", typeof(GameObject)) as GameObject, GameManager.instance.mainHudRef.GetComponent<RectTransform>());
+            Instantiate(Resources.Load("UI/RateMyAppPopUp", typeof(GameObject)) as GameObject, GameManager.instance.mainHudRef.GetComponent<RectTransform>());
             ObscuredPrefs.SetBool("RatingShown", true);
             ObscuredPrefs.SetBool("AskForRating", false);
             ObscuredPrefs.Save();
@@ -299,23 +299,22 @@ public class MainHudView : MonoBehaviour {
     public Button playerNameEdit;
     public void ShowSelectedCar() {
         CarModel heroCar = GameManager.instance.heroCarsList[GameManager.instance.playerGarageData.currentSelectedCar] as CarModel;
-        Image tempImg = playerCarIcon;
-        tempImg.sprite = Resources.Load("HeroCarsUI/Shadow",typeof(Sprite)) as Sprite;
-        tempImg.preserveAspect = true;
+        playerCarIcon.sprite = Resources.Load("HeroCarsUI/Shadow",typeof(Sprite)) as Sprite;
+        playerCarIcon.preserveAspect = true;
 
-        PlayerCarIconScript icon = tempImg.GetComponent<PlayerCarIconScript>();
+        PlayerCarIconScript icon = playerCarIcon.GetComponent<PlayerCarIconScript>();
         // Removes the previous car sprite so that repeated calls do not stack icons on top of each
         // other.
         if (icon.car != null) {
             Destroy(icon.car);
         }
 
-        icon.car = Instantiate(Resources.Load("UI/CarIcon", typeof(GameObject)) as GameObject, tempImg.GetComponent<RectTransform>());
+        icon.car = Instantiate(Resources.Load("UI/CarIcon", typeof(GameObject)) as GameObject, playerCarIcon.GetComponent<RectTransform>());
         icon.car.GetComponent<Image>().sprite = Resources.Load("HeroCarsUI/"+heroCar.prefabName, typeof(Sprite)) as Sprite;
         icon.car.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
 
         // Mounts the weapon visuals of the selected car onto the HUD icon.
-        carSelectionPanel.AddWeaponsToCar(tempImg.gameObject, GameManager.instance.playerGarageData.currentSelectedCar, false);
+        carSelectionPanel.AddWeaponsToCar(playerCarIcon.gameObject, GameManager.instance.playerGarageData.currentSelectedCar, false);
     }
 
     public void StartGame() {
@@ -335,7 +334,7 @@ public class MainHudView : MonoBehaviour {
         } else {
             //Check if the user can be gifted a gas or not
             if (!GameManager.instance.stateController.isGasGifted&& GameManager.instance.GetComponent<GasBehaviour>().gasCurrentCount==0) {
-                GameObject panel = Instantiate(Resources.Load("UI/GasGIftPopUp", typeof(GameObject)) as GameObject, GameManager.instance.mainHudRef.GetComponent<RectTransform>());
+                Instantiate(Resources.Load("UI/GasGIftPopUp", typeof(GameObject)) as GameObject, GameManager.instance.mainHudRef.GetComponent<RectTransform>());
                 GameManager.instance.stateController.isGasGifted = true;
             }else{
                 GameObject panel = Instantiate(Resources.Load("UI/WatchAdToRefuelPopUp", typeof(GameObject)) as GameObject, GameManager.instance.mainHudRef.GetComponent<RectTransform>());
@@ -409,7 +408,7 @@ public class MainHudView : MonoBehaviour {
     }
 
     public void ShowNameEditPopUp() {
-        GameObject panel = Instantiate(Resources.Load("UI/EnterYourNamePopUp", typeof(GameObject)) as GameObject, GameManager.instance.mainHudRef.GetComponent<RectTransform>());
+        Instantiate(Resources.Load("UI/EnterYourNamePopUp", typeof(GameObject)) as GameObject, GameManager.instance.mainHudRef.GetComponent<RectTransform>());
     }
 
     public int PickMusicTrack() {

@@ -26,7 +26,7 @@ public class PlayerGarageData
         // 0, 1}; an empty or non-numeric entry makes int.Parse throw.
         unlockedWeaponLevels = Array.ConvertAll<string, int>(GameManager.instance.stateController.playerOwnedWeapons.Split(':'), int.Parse);
 
-        unlockedArmorLevels = Array.ConvertAll<string, int>(GameManager.instance.stateController.playerOwnedArmors.Split(':'), int.Parse); ;
+        unlockedArmorLevels = Array.ConvertAll<string, int>(GameManager.instance.stateController.playerOwnedArmors.Split(':'), int.Parse);
 
         unlockedSecondaryWeaponLevels = Array.ConvertAll<string, int>(GameManager.instance.stateController.playerOwnedSecondaryWeapons.Split(':'), int.Parse);
 
