@@ -467,7 +467,7 @@ public class CarSelectionPanel: MonoBehaviour{
 			mainHudView.isGiftOverlayVisible = false;
 			carPurchaseButton.transform.SetParent(mainHudView.tempParentObject,false);
 			HOTween.Kill(carPurchaseButton.GetComponent<RectTransform>());
-			carPurchaseButton.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
+			carPurchaseButton.GetComponent<RectTransform>().localScale = Vector3.one;
 			(images[centerContender] as Image).transform.SetParent(mainHudView.tempParentObject2,true);
 		}
 		GenericHelper.PlaySound("SFX/MenuSFX/BtnClick", 1f);
@@ -525,7 +525,7 @@ public class CarSelectionPanel: MonoBehaviour{
 	public void Show(){
 		topPanel.gameObject.SetActive(true);
 		bottomPanel.gameObject.SetActive(true);
-		HOTween.To(topPanel, 0.1f, new TweenParms().Prop("anchoredPosition",new Vector2(0,0)));
-		HOTween.To(bottomPanel, 0.1f, new TweenParms().Prop("anchoredPosition",new Vector2(0,0)));
+		HOTween.To(topPanel, 0.1f, new TweenParms().Prop("anchoredPosition",Vector2.zero));
+		HOTween.To(bottomPanel, 0.1f, new TweenParms().Prop("anchoredPosition",Vector2.zero));
 	}
 }

@@ -128,14 +128,14 @@ public class MainHudView : MonoBehaviour {
 
             switch (GameManager.instance.stateController.tutCurrStep) {
                 case 1:
-                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, new Vector3(0, 0, 0), Quaternion.identity, this.transform.parent);
+                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, this.transform.parent);
                     tutPanel.GetComponent<TutorialDescription>().Clickable();
                     tutPanel.GetComponent<TutorialDescription>().tutorialText.text = "Woah !!\nWhere've you been?\n\nThe Hate Brigade has taken over OUR streets!";
                     target = tutPanel;
 
                     break;
                 case 2:
-                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, new Vector3(0, 0, 0), Quaternion.identity, this.transform.parent);
+                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, this.transform.parent);
                     tutPanel.GetComponent<TutorialDescription>().tutorialText.text = "Let's show these rookies whos the BOSS over here!";
 
                     // Moving the panel under the button's parent and making the button the last
@@ -148,13 +148,13 @@ public class MainHudView : MonoBehaviour {
                     startGameButton.GetComponent<Animation>().Play();
                     break;
                 case 3:
-                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, new Vector3(0, 0, 0), Quaternion.identity, this.transform.parent);
+                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, this.transform.parent);
                     tutPanel.GetComponent<TutorialDescription>().Clickable();
                     tutPanel.GetComponent<TutorialDescription>().tutorialText.text = "Great Job!\nYou've disrupted their evil operations.\nThey must be looking for you now!";
                     target = tutPanel;
                     break;
                 case 4:
-                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, new Vector3(0, 0, 0), Quaternion.identity, this.transform.parent);
+                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, this.transform.parent);
                     tutPanel.GetComponent<TutorialDescription>().tutorialText.text = "We're gonna need Bigger Guns.\n\n Let's head to the old Lair";
 
                     tutPanel.transform.SetParent(carShopButton.transform.parent);
@@ -170,7 +170,7 @@ public class MainHudView : MonoBehaviour {
                     carShopButton.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
                     carShopButton.GetComponent<RectTransform>().rotation = Quaternion.identity;
 
-                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, new Vector3(0, 0, 0), Quaternion.identity, this.transform.parent);
+                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, this.transform.parent);
                     tutPanel.GetComponent<TutorialDescription>().Clickable();
                     // countStep is turned off on steps 5 and 8, unlike the other clickable panels.
                     tutPanel.GetComponent<TutorialDescription>().countStep = false;
@@ -183,7 +183,7 @@ public class MainHudView : MonoBehaviour {
                     target = tutPanel;
                     break;
                 case 7:
-                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, new Vector3(0, 0, 0), Quaternion.identity, this.transform.parent);
+                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, this.transform.parent);
                     tutPanel.GetComponent<TutorialDescription>().tutorialText.text = "Let me show you what we're up against!";
 
                     tutPanel.transform.SetParent(mapScreenButton.transform.parent);
@@ -196,7 +196,7 @@ public class MainHudView : MonoBehaviour {
                     mapScreenButton.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
                     mapScreenButton.GetComponent<RectTransform>().rotation = Quaternion.identity;
 
-                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, new Vector3(0, 0, 0), Quaternion.identity, this.transform.parent);
+                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, this.transform.parent);
                     tutPanel.GetComponent<TutorialDescription>().Clickable();
                     tutPanel.GetComponent<TutorialDescription>().countStep = false;
                     tutPanel.GetComponent<TutorialDescription>().tutorialText.text = "This is The Hate Brigade hierarchy.\n\n We find them, you beat them!";
@@ -207,7 +207,7 @@ public class MainHudView : MonoBehaviour {
                     break;
 
                 case 11:
-                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, new Vector3(0, 0, 0), Quaternion.identity, this.transform.parent);
+                    tutPanel = Instantiate(Resources.Load("UI/TutorialPanel", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, this.transform.parent);
                     tutPanel.GetComponent<TutorialDescription>().Clickable();
                     tutPanel.GetComponent<TutorialDescription>().tutorialText.text = "Our hopes lie with you now.\n\nDont let us down!";
                     target = tutPanel;
@@ -233,7 +233,7 @@ public class MainHudView : MonoBehaviour {
         if (ObscuredPrefs.GetBool("CarGift",false) && !isGiftOverlayVisible ) {
             switch (giftCarStep) {
                 case 0:
-                    giftCarPanel = Instantiate(Resources.Load("UI/GiftCarPanel", typeof(GameObject)) as GameObject, new Vector3(0, 0, 0), Quaternion.identity, this.transform.parent);
+                    giftCarPanel = Instantiate(Resources.Load("UI/GiftCarPanel", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, this.transform.parent);
                     giftCarPanel.GetComponent<GiftCarScript>().tutorialText.text = "Its time to get you a new Ride!";
 
                     giftCarPanel.transform.SetParent(carShopButton.transform.parent);
@@ -245,7 +245,7 @@ public class MainHudView : MonoBehaviour {
                     break;
                 case 1:
                     carShopButton.transform.parent.SetSiblingIndex(2);
-                    giftCarPanel = Instantiate(Resources.Load("UI/GiftCarPanel", typeof(GameObject)) as GameObject, new Vector3(0, 0, 0), Quaternion.identity, this.transform.parent);
+                    giftCarPanel = Instantiate(Resources.Load("UI/GiftCarPanel", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, this.transform.parent);
                     giftCarPanel.GetComponent<GiftCarScript>().tutorialText.text = "Let me show you what I have in store for you!";
 
                     if (carSelectionPanel != null) {
@@ -261,7 +261,7 @@ public class MainHudView : MonoBehaviour {
                     break;
                 case 2:
 
-                    giftCarPanel = Instantiate(Resources.Load("UI/GiftCarPanel", typeof(GameObject)) as GameObject, new Vector3(0, 0, 0), Quaternion.identity, this.transform.parent);
+                    giftCarPanel = Instantiate(Resources.Load("UI/GiftCarPanel", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, this.transform.parent);
                     giftCarPanel.GetComponent<GiftCarScript>().tutorialText.text = "I've Added some Gems in your Account.\nEnjoy your NEW RIDE!";
 
                     tempParentObject = carSelectionPanel.carPurchaseButton.transform.parent;
