@@ -10,7 +10,7 @@ using UnityEngine;
 public static class DataProvider
 {
     /// <summary>
-    /// Fifteen player cars. Entries appear to be looked up by position, so inserting or reordering
+    /// Fifteen player cars. Entries are looked up by position, so inserting or reordering
     /// a car would shift every later index, including the matching rows in the weapon, armour and
     /// icon-offset lists. The fifth argument grows by a widening step: 1, 3, 8, 18, 32, 50, with
     /// the gaps 2, 5, 10, 14, 18 and so on.
@@ -344,8 +344,8 @@ public static class DataProvider
 
     /// <summary>
     /// Each inner list is one pattern. Each entry names an obstacle type, a lane number from 1 to
-    /// 5, and a delay in seconds counted from the pattern's start, as the consistent 0 to 4.8
-    /// offsets suggest. The spawnModel variable is reassigned to a new list before each pattern.
+    /// 5, and a delay in seconds counted from the pattern's start. The
+    /// spawnModel variable is reassigned to a new list before each pattern.
     /// Reusing the old list instead would append every later entry into patterns already added.
     /// </summary>
     public static List<List<SpawnModel>> GetExclusiveSpawnPatternList() {

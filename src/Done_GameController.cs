@@ -100,7 +100,7 @@ public class Done_GameController : MonoBehaviour
 
     public int continueGems = 1;
     /// <summary>
-    /// Shown code sets this to 1 when the boss spawns and to 2 when the boss is killed.
+    /// Set to 1 when the boss spawns and to 2 when the boss is killed.
     /// </summary>
     public int bossStatus; //0-boss not active 1-boss match started 2-boss match won
 
